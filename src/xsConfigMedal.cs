@@ -1,0 +1,39 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// Edits medal counts for seven levels; the stored value is lives, converted from medals.
+/// </summary>
+public class xsConfigMedal : MonoBehaviour
+{
+	public void Start()
+	{
+		fields = new List<InputField>();
+		int passedLevel = Level.getPassedLevel();
+		for (int i = 1; i <= 7; i++)
+		{
+			InputField component = base.transform.Find("ipStarM0" + i).GetComponent<InputField>();
+			// Levels that are not yet passed show 0 medals.
+			component.text = ((passedLevel >= i) ? xsMedalBar.getNumberOfMedal(Level.getLivesHigh(i)) : 0) + string.Empty;
+			fields.Add(component);
+		}
+	}
+
+	public void save()
+	{
+		int passedLevel = Level.getPassedLevel();
+		for (int i = 0; i < fields.Count; i++)
+		{
+			// Convert.ToInt16 throws on empty or non-numeric text, and on values beyond the Int16
+			// range.
+			int livesHigh = Convert.ToInt16(fields[i].text);
+			// Levels that are not passed store 0 lives whatever was typed.
+			livesHigh = ((passedLevel >= i + 1) ? xsMedalBar.getLivesFromMedal(livesHigh) : 0);
+			Level.setLivesHigh(i + 1, livesHigh);
+		}
+	}
+
+	private List<InputField> fields;
+}

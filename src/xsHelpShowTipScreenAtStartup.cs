@@ -1,0 +1,33 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class xsHelpShowTipScreenAtStartup : MonoBehaviour {
+	
+	private Toggle toggle;
+	
+	// Use this for initialization
+	void Start () {
+		toggle = GetComponent<Toggle>();
+		if(toggle != null){
+			string walue = PlayerPrefs.GetString(xsGuideDontShowAtStartup.DONT_SHOW_GUIDE_AT_STARTUP);
+			// A missing key reads as empty and counts as "N", so by default the guide shows at
+			// startup and the toggle is on.
+			if(string.IsNullOrEmpty(walue)){
+				walue = "N";
+			}
+			
+			bool value = "N".Equals(walue) ? true : false;
+			
+			toggle.isOn = value;
+			
+		}
+	}
+	
+	public void OnDestroy (){
+		if(toggle != null){
+			// The meaning is the reverse of xsGuideDontShowAtStartup: on means show, and it is
+			// saved as "N".
+			PlayerPrefs.SetString(xsGuideDontShowAtStartup.DONT_SHOW_GUIDE_AT_STARTUP, toggle.isOn ? "N" : "Y");			
+		}
+	}
+}
