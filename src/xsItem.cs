@@ -173,7 +173,7 @@ public class xsItem : MonoBehaviour, IPointerDownHandler, IPointerUpHandler {
 			}
 			
 			// get weapon selection
-			xsWeaponSelectionCache cache = xsWeaponCache.getWeaponSelection (curGo);
+			xsWeaponSelection cache = xsWeaponCache.getWeaponSelection (curGo);
 			if (cache != null) {
 				cache.alwaysShowRange = true;
 			}

@@ -1,0 +1,29 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// Caches the xsGate component per GameObject so repeated lookups skip GetComponent.
+/// </summary>
+public class xsGateCache
+{
+	public static void clear()
+	{
+		mapGate.Clear();
+	}
+
+	public static xsGate getGateFromGo(GameObject go)
+	{
+		if (mapGate.ContainsKey(go))
+		{
+			return mapGate[go];
+		}
+		xsGate xsGate = go.GetComponent<xsGate>();
+		if (xsGate != null)
+		{
+			mapGate[go] = xsGate;
+		}
+		return xsGate;
+	}
+
+	public static Dictionary<GameObject, xsGate> mapGate = new Dictionary<GameObject, xsGate>();
+}
