@@ -1,5 +1,5 @@
-// Stand-in for the Unity player loop: the scene's objects, the frame (Start, Update, coroutines,
-// LateUpdate, triggers, destroys), messages called by name, Instantiate's cloning and scene loading.
+// Stand-in for the Unity player loop: the scene's objects, the frame (Start, triggers, Update,
+// coroutines, LateUpdate, destroys), messages called by name, Instantiate's cloning and scene loading.
 // player/ drives it: it registers the scenes, builds prefabs as assets and runs the frames.
 using System;
 using System.Collections;
@@ -14,7 +14,8 @@ namespace UnityEngine
 		public const float FrameTime = 1f / 30f;
 
 		internal static readonly List<GameObject> objects = new List<GameObject>();
-		internal static readonly List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
+		internal static readonly List<MonoBehaviour> updaters = new List<MonoBehaviour>();
+		internal static readonly List<MonoBehaviour> lateUpdaters = new List<MonoBehaviour>();
 		internal static readonly List<MonoBehaviour> pendingStart = new List<MonoBehaviour>();
 		internal static readonly List<Collider> colliders = new List<Collider>();
 		internal static readonly List<Coroutine> coroutines = new List<Coroutine>();
@@ -22,7 +23,7 @@ namespace UnityEngine
 		internal static readonly List<KeyValuePair<Object, float>> delayedDestroy = new List<KeyValuePair<Object, float>>();
 
 		static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
-		static readonly Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();
+		static readonly Dictionary<(Type, string, int), MethodInfo> methods = new Dictionary<(Type, string, int), MethodInfo>();
 		internal static bool building;
 		static string nextScene;
 		static AsyncOperation nextSceneOperation;
@@ -122,16 +123,17 @@ namespace UnityEngine
 			Time.time += Time.deltaTime;
 
 			RunStarts();
-			foreach (MonoBehaviour b in behaviours.ToArray())
+			// Physics comes before Update, as Unity's fixed step does, so a new object has had Start first.
+			Physics.StepTriggers();
+			foreach (MonoBehaviour b in updaters.ToArray())
 			{
 				if (Ready(b)) Send(b, "Update");
 			}
 			RunCoroutines();
-			foreach (MonoBehaviour b in behaviours.ToArray())
+			foreach (MonoBehaviour b in lateUpdaters.ToArray())
 			{
 				if (Ready(b)) Send(b, "LateUpdate");
 			}
-			Physics.StepTriggers();
 			EndOfFrame();
 		}
 
@@ -257,7 +259,7 @@ namespace UnityEngine
 
 		static MethodInfo FindMethod(Type type, string name, int argCount)
 		{
-			string key = type.FullName + ":" + name + ":" + argCount;
+			var key = (type, name, argCount);
 			if (!methods.TryGetValue(key, out MethodInfo found))
 			{
 				for (Type t = type; t != null && t != typeof(MonoBehaviour) && found == null; t = t.BaseType)
@@ -328,7 +330,8 @@ namespace UnityEngine
 		{
 			if (c is MonoBehaviour b)
 			{
-				behaviours.Add(b);
+				if (FindMethod(b.GetType(), "Update", 0) != null) updaters.Add(b);
+				if (FindMethod(b.GetType(), "LateUpdate", 0) != null) lateUpdaters.Add(b);
 				pendingStart.Add(b);
 			}
 			else if (c is Collider col)
@@ -352,7 +355,8 @@ namespace UnityEngine
 		{
 			if (c is MonoBehaviour b)
 			{
-				behaviours.Remove(b);
+				updaters.Remove(b);
+				lateUpdaters.Remove(b);
 				pendingStart.Remove(b);
 			}
 			else if (c is Collider col)
@@ -462,7 +466,8 @@ namespace UnityEngine
 				foreach (Component c in go.components) c.destroyed = true;
 			}
 			objects.Clear();
-			behaviours.Clear();
+			updaters.Clear();
+			lateUpdaters.Clear();
 			pendingStart.Clear();
 			colliders.Clear();
 			coroutines.Clear();
