@@ -8,7 +8,7 @@ public class xsBtnNextLevel : MonoBehaviour
 	{
 		// The button is wired only if a following level exists; otherwise the Button component is
 		// disabled.
-		if (Level.getCurrentLevel() + 1 < Level.getMaxLevel())
+		if (Level.getCurrentLevel() + 1 <= Level.getMaxLevel())
 		{
 			base.GetComponent<Button>().onClick.AddListener(delegate()
 			{
@@ -29,9 +29,9 @@ public class xsBtnNextLevel : MonoBehaviour
 		int num = Level.getCurrentLevel() + 1;
 		if (num <= Level.getMaxLevel())
 		{
-			// Scene names are zero-padded to two digits: level 7 loads "Level07", level 12 loads
-			// "Level12".
-			SceneManager.LoadSceneAsync("Level" + ((num <= 9) ? "0" : string.Empty) + num);
+			// The next mission becomes the current level before its scene, "Zone" + number, loads.
+			Level.setCurrentLevel(num);
+			SceneManager.LoadSceneAsync(xsSceneConfig.SCENE_NAME_MISSION + num);
 		}
 		this.processing = false;
 	}

@@ -36,10 +36,7 @@ public class xsBtnSelect : MonoBehaviour {
 			locked = false;
 		}
 		
-		// Level 7 is skipped here, so its CanvasGroup alpha is never set by this check.
-		if(level < 7) {
-			setLocked (locked);
-		}
+		setLocked (locked);
 	}
 	
 	/// <summary>

@@ -162,7 +162,8 @@ public class xsEnemyMovement : MonoBehaviour {
 					if (sound_enemy_pass != null)
 			            AudioSource.PlayClipAtPoint(sound_enemy_pass, Camera.main.transform.position, 0.5f);
 			
-					gc.totalEnemyDie ++;
+					// It counts with the children it would have split into, as totalEnemy counts them.
+					gc.totalEnemyDie += level.countEnemy(gameObject, 1);
 					if (gc.totalEnemyDie >= level.totalEnemy)
 						gc.LevelCompleted();
 					

@@ -12,10 +12,13 @@ public class xsExtraAdditionalMoneyController : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Checks run in this order: still on cooldown, another extra in use, no board, or before the
-	/// first wave. onSelected stays true only while the purchase runs.
+	/// Checks run in this order: locked, still on cooldown, another extra in use, no board, or
+	/// before the first wave. onSelected stays true only while the purchase runs.
 	/// </summary>
 	public void action() {
+		if (item.locked) {
+			return;
+		}
 		if (item.isWaiting ()) {
 			return;
 		}
@@ -26,7 +29,6 @@ public class xsExtraAdditionalMoneyController : MonoBehaviour {
 		if (board == null) {
 			return;
 		}
-		// Unlike the other extras, this one does not check item.locked.
 		if (board.CurrentWave == 0) {
 			return;
 		}

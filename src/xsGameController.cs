@@ -378,6 +378,8 @@ public class xsGameController : MonoBehaviour
 			// weapon.
 			this.recalculateEnemyPath();
 			xsPathFinderMovement.resetPathFinder();
+			// Power bases recount their neighbours, so a new tower or a new base gets its boost.
+			xsPowerBase.revalidateAll();
 			this.setWeaponSelection(gameObject);
 			// A pooled effect is used first, and a new one is made only when the pool is empty.
 			GameObject gameObject2 = xsPool.get(xsPool.TYPE_WEAPON_CREATOR_SYSTERM);

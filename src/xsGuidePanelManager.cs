@@ -5,7 +5,10 @@ public class xsGuidePanelManager : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-	
+		// "Y" is what xsGuideDontShowAtStartup saves when the player chose not to see the guide.
+		if ("Y".Equals(PlayerPrefs.GetString(xsGuideDontShowAtStartup.DONT_SHOW_GUIDE_AT_STARTUP))) {
+			close();
+		}
 	}
 	
 	/// <summary>

@@ -79,6 +79,11 @@ public class xsJetMovement : MonoBehaviour
 					{
 						AudioSource.PlayClipAtPoint(this.sound_enemy_pass, Camera.main.transform.position, 0.5f);
 					}
+					this.gc.totalEnemyDie++;
+					if (this.gc.totalEnemyDie >= xsSetupLevel.GetLevel().totalEnemy)
+					{
+						this.gc.LevelCompleted();
+					}
 					UnityEngine.Object.Destroy(base.gameObject);
 				}
 			}

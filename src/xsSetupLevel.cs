@@ -81,7 +81,7 @@ public class xsSetupLevel : MonoBehaviour
     /// Counts an enemy plus all the children it spawns, recursively. For example, qty 3 with
     /// child_qty 2 gives 3 + 6 = 9.
     /// </summary>
-    int countEnemy(GameObject go, int qty)
+    public int countEnemy(GameObject go, int qty)
     {
         int ret = 0;
         if (go != null)

@@ -286,7 +286,8 @@ namespace UnityEngine
 
 	public static class Random
 	{
-		static readonly System.Random rng = new System.Random();
+		// A fixed seed, so the same commands play the same game.
+		static readonly System.Random rng = new System.Random(1);
 
 		/// <summary>Integer range: the maximum is excluded, as in Unity.</summary>
 		public static int Range(int min, int max) => max <= min ? min : rng.Next(min, max);
