@@ -114,15 +114,26 @@ public static class Commands
 		}
 	}
 
-	/// <summary>The object itself, or the nearest parent, that has a component of that kind enabled.</summary>
+	/// <summary>The enabled component of that kind on the object or its nearest parent, else on its first active child that has one.</summary>
 	static T Handler<T>(GameObject go) where T : class
 	{
 		for (Transform t = go.transform; t != null; t = t.parent)
 		{
-			foreach (T h in t.gameObject.GetComponents<T>())
-			{
-				if (!(h is Behaviour b) || b.enabled) return h;
-			}
+			T h = Enabled<T>(t.gameObject);
+			if (h != null) return h;
+		}
+		foreach (T h in go.GetComponentsInChildren<T>())
+		{
+			if (!(h is Behaviour b) || b.enabled) return h;
+		}
+		return null;
+	}
+
+	static T Enabled<T>(GameObject go) where T : class
+	{
+		foreach (T h in go.GetComponents<T>())
+		{
+			if (!(h is Behaviour b) || b.enabled) return h;
 		}
 		return null;
 	}
@@ -261,6 +272,7 @@ public static class Commands
 			case Renderer r: return "material " + Name(r.sharedMaterial) + (r.enabled ? string.Empty : " (disabled)");
 			case AudioSource a: return (a.isPlaying ? "playing" : "silent") + ", volume " + Fmt(a.volume);
 			case ParticleSystem p: return (p.isPlaying ? "playing" : "stopped") + ", start size " + Fmt(p.main.startSize.constant) + ", start speed " + Fmt(p.main.startSpeed.constant);
+			case Camera cam: return "orthographic size " + Fmt(cam.orthographicSize);
 			case SphereCollider s: return "radius " + Fmt(s.radius) + (s.isTrigger ? ", trigger" : string.Empty);
 			case xsWeapon w: return "level " + w.Level + ", damage " + Fmt(w.Damage) + ", range " + Fmt(w.Range) + ", reload " + Fmt(w.ReloadTime) + (w.isUpgrading ? ", upgrading" : string.Empty);
 			case xsEnemy e: return "health " + Fmt(e.health) + ", speed " + Fmt(e.speed);

@@ -136,6 +136,7 @@ public static partial class Scenes
 		options.gameObject.Add<xsBtnOptions>();
 		Button help = Btn(p, "MenuHelp", 640, 200);
 		help.onClick.AddPersistentListener(help.gameObject.Add<xsBtnHelp>(), "action");
+		Btn(p, "MenuMainMenu", 640, 120).gameObject.Add<xsBtnMainMenu>();
 		return p;
 	}
 

@@ -34,7 +34,6 @@ public static partial class Scenes
 		Button help = FlashBtn(canvas, "Help", 1180, 640);
 		help.onClick.AddPersistentListener(help.gameObject.Add<xsBtnHelp>(), "action");
 		FlashBtn(canvas, "Exit", 1180, 560).gameObject.Add<xsBtnExit>();
-		FlashBtn(canvas, "MainMenuButton", 1180, 480).gameObject.Add<xsBtnMainMenu>();
 		Button more = FlashBtn(canvas, "MoreGames", 1180, 400);
 		more.onClick.AddPersistentListener(more.gameObject.Add<xsBtnMoreGame>(), "openMarket");
 		Button leaderboard = FlashBtn(canvas, "Leaderboard", 1180, 320);
