@@ -25,11 +25,7 @@ public static class Program
 		{
 			line = line.Trim();
 			if (line.Length == 0 || line.StartsWith("#")) continue;
-			if (line == "quit")
-			{
-				Application.Quit();
-				break;
-			}
+			if (line == "quit") break;
 			Commands.Run(line);
 		}
 	}

@@ -161,12 +161,6 @@ namespace UnityEngine
 			return list.ToArray();
 		}
 
-		public T GetComponentInChildren<T>()
-		{
-			T[] all = GetComponentsInChildren<T>();
-			return all.Length > 0 ? all[0] : default(T);
-		}
-
 		/// <summary>This object and its active descendants, depth first.</summary>
 		public T[] GetComponentsInChildren<T>()
 		{
@@ -248,8 +242,6 @@ namespace UnityEngine
 		public T GetComponent<T>() => go.GetComponent<T>();
 
 		public T[] GetComponents<T>() => go.GetComponents<T>();
-
-		public T GetComponentInChildren<T>() => go.GetComponentInChildren<T>();
 
 		public T[] GetComponentsInChildren<T>() => go.GetComponentsInChildren<T>();
 

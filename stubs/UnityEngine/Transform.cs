@@ -104,15 +104,7 @@ namespace UnityEngine
 
 		public Vector3 lossyScale => _parent == null ? localScale : Vector3.Scale(_parent.lossyScale, localScale);
 
-		public Vector3 eulerAngles
-		{
-			get => rotation.eulerAngles;
-			set => rotation = Quaternion.Euler(value);
-		}
-
 		public Vector3 forward => rotation * Vector3.forward;
-
-		public Vector3 up => rotation * Vector3.up;
 
 		public Vector3 right
 		{
@@ -120,13 +112,13 @@ namespace UnityEngine
 			set => rotation = Quaternion.FromToRotation(Vector3.right, value);
 		}
 
-		public Vector3 TransformPoint(Vector3 p)
+		internal Vector3 TransformPoint(Vector3 p)
 		{
 			Vector3 q = localPosition + localRotation * Vector3.Scale(localScale, p);
 			return _parent == null ? q : _parent.TransformPoint(q);
 		}
 
-		public Vector3 InverseTransformPoint(Vector3 p)
+		internal Vector3 InverseTransformPoint(Vector3 p)
 		{
 			Vector3 q = _parent == null ? p : _parent.InverseTransformPoint(p);
 			Vector3 r = Quaternion.Inverse(localRotation) * (q - localPosition);
