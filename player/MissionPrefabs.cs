@@ -37,7 +37,7 @@ public static partial class Scenes
 			star = SpritePrefab("Star", "star_black");
 			star.Add<xsWeaponStar>(s => { s.star_gold = Art("star_gold"); s.star_black = Art("star_black"); });
 			upgradeItem = SpritePrefab("UpgradeItem", "upgrade_item_dark");
-			upgradeItem.Add<xsWeaponUpgradeItem>(u => { u.item_active = Art("upgrade_item_lit"); u.item_inactive = Art("upgrade_item_dark"); });
+			upgradeItem.Add<xsWeaponUpgradeItem>(u => { u.star_gold = Art("upgrade_item_lit"); u.star_black = Art("upgrade_item_dark"); });
 			motion = SpritePrefab("SelectionMotion", "selection");
 			motion.Add<xsWeaponSelectionMotion>();
 			rangeCircle = Engine.CreatePrefab("Range");

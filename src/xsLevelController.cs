@@ -10,6 +10,9 @@ public class xsLevelController : MonoBehaviour {
 	void Start () {
 		// never sleep!
 		Screen.sleepTimeout = SleepTimeout.NeverSleep;
+
+		// The saved drag spacing is loaded at start, so the options compare new values with it.
+		xsIni.init ();
 		
 		stopLoading ();
 	}

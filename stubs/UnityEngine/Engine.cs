@@ -27,6 +27,10 @@ namespace UnityEngine
 		internal static bool building;
 		static string nextScene;
 		static AsyncOperation nextSceneOperation;
+		static int loadingFrames;
+
+		/// <summary>How many frames an asynchronous load takes, as Unity's takes a few.</summary>
+		const int LoadFrames = 10;
 
 		/// <summary>Where the stand-ins print what the player would see or hear.</summary>
 		public static TextWriter output = Console.Out;
@@ -110,6 +114,7 @@ namespace UnityEngine
 			}
 			nextScene = name;
 			nextSceneOperation = op;
+			loadingFrames = 0;
 			return op;
 		}
 
@@ -226,7 +231,11 @@ namespace UnityEngine
 					DestroyNow(o);
 				}
 			}
-			if (nextScene != null)
+			if (nextScene != null && ++loadingFrames < LoadFrames)
+			{
+				nextSceneOperation.progress = 0.9f * loadingFrames / LoadFrames;
+			}
+			else if (nextScene != null)
 			{
 				string name = nextScene;
 				AsyncOperation op = nextSceneOperation;

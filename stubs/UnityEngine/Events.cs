@@ -105,7 +105,10 @@ namespace UnityEngine.SceneManagement
 {
 	public static class SceneManager
 	{
-		/// <summary>At the end of the frame the scene is unloaded and the one player/ registered under that name is built.</summary>
+		/// <summary>
+		/// Loads over a few frames, its progress rising; at the end of the last one the scene is unloaded
+		/// and the one player/ registered under that name is built.
+		/// </summary>
 		public static AsyncOperation LoadSceneAsync(string sceneName) => Engine.LoadSceneAtEndOfFrame(sceneName);
 	}
 }
