@@ -136,7 +136,8 @@ public class xsBtnSendNextWave : MonoBehaviour
 			}
 		}
 		gc.waveProcessingCount--;
-		if (board.CurrentWave < level.enemies_go.Length)
+		// The timer counts down only while a later wave is left; LevelCount is the last wave's index.
+		if (board.CurrentWave < level.LevelCount)
 		{
 			xsWaveControlTimer wct = xsWaveControlTimer.getCache();
 			// Only the last finishing wave restarts the timer; with two overlapping waves the

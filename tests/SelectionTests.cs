@@ -37,7 +37,8 @@ public class SelectionTests
 		var play = new Play();
 		play.Run(Progress(2, 3, 2));
 		string output = play.Run("look Level1\nlook Level2\nlook Level3\nlook Level4\nclick Level4\nwait 3\nlook Level4/fader\n"
-			+ "click Level3\nwait 0.5\nlook Level3/fader\nlook SoundMgr\nclick Level1\nlook Level1/fader\nwait 2.5\nlook Board/txtCaption\n");
+			+ "click Level3\nwait 0.5\nlook Level3/fader\nlook SoundMgr\nclick Level1\nlook Level1/fader\nwait 1.5\nlook Quotation\nlook ProgressBar\n"
+			+ "wait 1\nlook Board/txtCaption\n");
 		Assert.Contains("children: Text, medal01, medal02, medal03, fader", Play.Look(output, "Level1"));
 		Assert.Contains("children: Text, medal01, medal02, medal03 (inactive), fader", Play.Look(output, "Level2"));
 		Assert.Contains("children: Text, medal01 (inactive), medal02 (inactive), medal03 (inactive), fader", Play.Look(output, "Level3"));
@@ -48,7 +49,9 @@ public class SelectionTests
 		Assert.True(Alpha(Play.Look(output, "fader", 1)) > 0, "the tapped level's fader does not fade");
 		Assert.InRange(Num(Play.Look(output, "SoundMgr"), @"volume ([\d.]+)"), 0.01f, 0.9f);
 		Assert.Equal(0, Alpha(Play.Look(output, "fader", 2)));
-		Assert.Single(Regex.Matches(output, "scene: Zone"));
+		Assert.Matches("Text: \".+\"", Play.Look(output, "Quotation"));
+		Assert.InRange(Num(Play.Look(output, "ProgressBar"), @"value ([\d.]+)"), 0.01f, 0.9f);
+		Assert.Single(Regex.Matches(output, @"scene: Zone\d"));
 		Assert.Contains("scene: Zone3\n", output);
 		Assert.Contains("Text: \"Mission 3\"", Play.Look(output, "txtCaption"));
 	}
