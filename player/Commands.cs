@@ -146,18 +146,12 @@ public static class Commands
 		if (down)
 		{
 			Input.mouseButtonHeld = true;
-			GameObject owner = Handler<IPointerDownHandler>(go) is Component c ? c.gameObject : null;
-			if (owner != null)
-				foreach (IPointerDownHandler h in owner.GetComponents<IPointerDownHandler>())
-					Guard(name + " pointer down", () => h.OnPointerDown(data));
+			Pointer<IPointerDownHandler>(go, name + " pointer down", h => h.OnPointerDown(data));
 		}
 		if (up)
 		{
 			Input.mouseButtonHeld = false;
-			GameObject owner = Handler<IPointerUpHandler>(go) is Component c ? c.gameObject : null;
-			if (owner != null)
-				foreach (IPointerUpHandler h in owner.GetComponents<IPointerUpHandler>())
-					Guard(name + " pointer up", () => h.OnPointerUp(data));
+			Pointer<IPointerUpHandler>(go, name + " pointer up", h => h.OnPointerUp(data));
 		}
 		if (click)
 		{
@@ -165,6 +159,15 @@ public static class Commands
 			Toggle toggle = Handler<Toggle>(go);
 			if (button != null && button.interactable) Guard("click " + name, () => button.onClick.Invoke());
 			else if (toggle != null && toggle.interactable) Guard("click " + name, () => toggle.isOn = !toggle.isOn);
+		}
+	}
+
+	/// <summary>Every handler of that kind on the object that takes the event.</summary>
+	static void Pointer<T>(GameObject go, string what, Action<T> call) where T : class
+	{
+		if (Handler<T>(go) is Component owner)
+		{
+			foreach (T h in owner.gameObject.GetComponents<T>()) Guard(what, () => call(h));
 		}
 	}
 
