@@ -53,7 +53,7 @@ namespace UnityEngine
 		}
 
 		/// <summary>The scene's colliders that are enabled on active objects.</summary>
-		public static IEnumerable<Collider> SceneColliders()
+		internal static IEnumerable<Collider> SceneColliders()
 		{
 			foreach (Collider c in colliders.ToArray())
 			{

@@ -13,7 +13,7 @@ namespace UnityEngine
 	{
 		public static float deltaTime { get; internal set; }
 		public static float time { get; internal set; }
-		public static int frameCount { get; internal set; }
+		internal static int frameCount { get; set; }
 		public static float timeScale { get; set; } = 1f;
 	}
 

@@ -50,7 +50,7 @@ namespace UnityEngine
 		internal static Vector3 Cross(Vector3 a, Vector3 b) =>
 			new Vector3(a.y * b.z - a.z * b.y, a.z * b.x - a.x * b.z, a.x * b.y - a.y * b.x);
 
-		public static Vector3 Scale(Vector3 a, Vector3 b) => new Vector3(a.x * b.x, a.y * b.y, a.z * b.z);
+		internal static Vector3 Scale(Vector3 a, Vector3 b) => new Vector3(a.x * b.x, a.y * b.y, a.z * b.z);
 
 		public static float Distance(Vector3 a, Vector3 b) => (a - b).magnitude;
 
@@ -134,10 +134,10 @@ namespace UnityEngine
 		}
 
 		/// <summary>Unity's order: z first, then x, then y.</summary>
-		public static Quaternion Euler(float x, float y, float z) =>
+		internal static Quaternion Euler(float x, float y, float z) =>
 			AngleAxis(y, Vector3.up) * AngleAxis(x, Vector3.right) * AngleAxis(z, Vector3.forward);
 
-		public static Quaternion Euler(Vector3 e) => Euler(e.x, e.y, e.z);
+		internal static Quaternion Euler(Vector3 e) => Euler(e.x, e.y, e.z);
 
 		public Vector3 eulerAngles
 		{
@@ -217,7 +217,7 @@ namespace UnityEngine
 			return q.Normalized();
 		}
 
-		public static Quaternion FromToRotation(Vector3 from, Vector3 to)
+		internal static Quaternion FromToRotation(Vector3 from, Vector3 to)
 		{
 			Vector3 a = from.normalized, b = to.normalized;
 			float d = Mathf.Clamp(Vector3.Dot(a, b), -1, 1);
@@ -233,7 +233,7 @@ namespace UnityEngine
 			return AngleAxis((float)Math.Acos(d) * Mathf.Rad2Deg, axis);
 		}
 
-		public static Quaternion Inverse(Quaternion q) => new Quaternion(-q.x, -q.y, -q.z, q.w);
+		internal static Quaternion Inverse(Quaternion q) => new Quaternion(-q.x, -q.y, -q.z, q.w);
 
 		public static Quaternion Lerp(Quaternion a, Quaternion b, float t)
 		{
@@ -270,16 +270,16 @@ namespace UnityEngine
 	public static class Mathf
 	{
 		public const float Infinity = float.PositiveInfinity;
-		public const float Deg2Rad = (float)(Math.PI / 180);
-		public const float Rad2Deg = (float)(180 / Math.PI);
+		internal const float Deg2Rad = (float)(Math.PI / 180);
+		internal const float Rad2Deg = (float)(180 / Math.PI);
 
 		public static float Abs(float f) => Math.Abs(f);
 		public static int Max(int a, int b) => Math.Max(a, b);
 		public static float Max(float a, float b) => Math.Max(a, b);
-		public static float Clamp(float v, float min, float max) => v < min ? min : v > max ? max : v;
-		public static float Clamp01(float v) => Clamp(v, 0, 1);
+		internal static float Clamp(float v, float min, float max) => v < min ? min : v > max ? max : v;
+		internal static float Clamp01(float v) => Clamp(v, 0, 1);
 
-		public static float MoveTowards(float current, float target, float maxDelta) =>
+		internal static float MoveTowards(float current, float target, float maxDelta) =>
 			Math.Abs(target - current) <= maxDelta ? target : current + Math.Sign(target - current) * maxDelta;
 	}
 
@@ -356,9 +356,9 @@ namespace UnityEngine
 
 		public Bounds(Vector3 center, Vector3 size) { this.center = center; this.size = size; }
 
-		public Vector3 extents => size / 2;
-		public Vector3 min => center - extents;
-		public Vector3 max => center + extents;
+		internal Vector3 extents => size / 2;
+		internal Vector3 min => center - extents;
+		internal Vector3 max => center + extents;
 	}
 
 	public struct Ray

@@ -11,7 +11,7 @@ namespace UnityEngine
 
 		public Vector3 localPosition { get; set; }
 
-		public Quaternion localRotation { get; set; } = Quaternion.identity;
+		internal Quaternion localRotation { get; set; } = Quaternion.identity;
 
 		public Vector3 localScale { get; set; } = Vector3.one;
 
@@ -102,7 +102,7 @@ namespace UnityEngine
 			set => localRotation = _parent == null ? value : Quaternion.Inverse(_parent.rotation) * value;
 		}
 
-		public Vector3 lossyScale => _parent == null ? localScale : Vector3.Scale(_parent.lossyScale, localScale);
+		internal Vector3 lossyScale => _parent == null ? localScale : Vector3.Scale(_parent.lossyScale, localScale);
 
 		public Vector3 forward => rotation * Vector3.forward;
 

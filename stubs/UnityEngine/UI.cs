@@ -55,7 +55,7 @@ namespace UnityEngine.UI
 		public class SliderEvent : UnityEvent<float> { }
 
 		public SliderEvent onValueChanged = new SliderEvent();
-		public float minValue;
+		internal float minValue;
 		public float maxValue = 1f;
 		float _value;
 
