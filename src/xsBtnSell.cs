@@ -96,7 +96,7 @@ public class xsBtnSell : MonoBehaviour
 				xsCashFloat.DisplayCashFloat(vector, num + "$");
 			}
 			xsPathFinderMovement.resetPathFinder();
-			xsFloatPanelController.hide();
+			this.gc.setWeaponSelection(null);
 		}
 		// The info panel resets even when nothing was selected.
 		xsWeaponInfoPanel.getInfoPanel().resetInfo();

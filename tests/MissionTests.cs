@@ -174,7 +174,7 @@ public class MissionTests
 	}
 
 	[Fact]
-	public void SellingRefundsFreesTheCellsPlaysTheEffectFloatsTheRefundAndHidesTheFloatPanel()
+	public void SellingRefundsFreesTheCellsPlaysTheEffectFloatsTheRefundAndClearsSelectionAndPanels()
 	{
 		string o = new Play().Run(Start + Cannon + "wait 0.7\nclick Sell\n" + Looks("PathFinder(Clone)") + "look\n" + Looks("cell [23,22]", "cell [22,21]", "DestroyEffect(Clone)", "FloatPanel"));
 		string s = Scenes(o)[0];
@@ -185,6 +185,7 @@ public class MissionTests
 		Assert.Contains("Cell_Default", Play.Look(o, "cell [22,21]"));
 		Assert.Contains("ParticleSystem: playing", Play.Look(o, "DestroyEffect(Clone)"));
 		Assert.StartsWith("FloatPanel: inactive", Play.Look(o, "FloatPanel"));
+		foreach (string t in new[] { "Damage: \"", "Range: \"", "Reload: \"", "Cost: \"Up: 0 $", "Sell: \"Sell: 0 $" }) Assert.Contains("text txt" + t + "\"", s);
 		Assert.True(Pos(o, "PathFinder(Clone)")[0][0] < -33, "the preview marker starts again from the entry");
 	}
 
