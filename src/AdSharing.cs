@@ -11,13 +11,13 @@ public class AdSharing : MonoBehaviour
 	
 	public void ShareFacebook()
 	{
-		string url = "https://www.facebook.com/sharer/sharer.php?u="+Uri.EscapeUriString(appStoreLink);
+		string url = "https://www.facebook.com/sharer/sharer.php?u="+Uri.EscapeDataString(appStoreLink);
 		
 		Application.OpenURL(url);
 	}
 	public void ShareTwitter()
 	{
-		string url = "http://twitter.com/home?status="+ Uri.EscapeUriString(appStoreLink);
+		string url = "http://twitter.com/home?status="+ Uri.EscapeDataString(appStoreLink);
 		
 		Application.OpenURL(url);
 	}

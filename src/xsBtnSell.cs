@@ -70,11 +70,11 @@ public class xsBtnSell : MonoBehaviour
 			{
 				// Uses a pooled destroy effect when one exists, otherwise instantiates one at the
 				// weapon.
-				gameObject = UnityEngine.Object.Instantiate<GameObject>(this.destroyParticleSystem, weapon.transform.position, this.destroyParticleSystem.transform.rotation);
+				gameObject = UnityEngine.Object.Instantiate<GameObject>(this.destroyParticleSystem, this.gc.weaponSelected.transform.position, this.destroyParticleSystem.transform.rotation);
 			}
 			if (gameObject != null)
 			{
-				gameObject.transform.position = weapon.transform.position;
+				gameObject.transform.position = this.gc.weaponSelected.transform.position;
 				xsWeaponDestroySystem weaponDestroy = xsWeaponCache.getWeaponDestroy(gameObject);
 				if (weaponDestroy != null)
 				{
@@ -82,7 +82,7 @@ public class xsBtnSell : MonoBehaviour
 				}
 			}
 			// The cash text floats 1 unit above the weapon's position, taken before destruction.
-			Vector3 vector = weapon.transform.position;
+			Vector3 vector = this.gc.weaponSelected.transform.position;
 			vector.y += 1f;
 			UnityEngine.Object.Destroy(this.gc.weaponSelected);
 			// Paths are recalculated after the weapon is removed, so enemies route through the

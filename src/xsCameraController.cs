@@ -134,14 +134,14 @@ public class xsCameraController : MonoBehaviour {
     if (UnityEngine.Application.isEditor) {
       if (Input.GetAxis("Mouse ScrollWheel") < 0) {
         if (cam.orthographicSize < maxOrthographicSize) {
-          cam.orthographicSize += zoomSpeed;
+          cam.orthographicSize = Mathf.Min(cam.orthographicSize + zoomSpeed, maxOrthographicSize);
         }
         validZoomOutBounds();
       }
 
       if (Input.GetAxis("Mouse ScrollWheel") > 0) {
         if (cam.orthographicSize > minOrthographicSize) {
-          cam.orthographicSize -= zoomSpeed;
+          cam.orthographicSize = Mathf.Max(cam.orthographicSize - zoomSpeed, minOrthographicSize);
         }
       }
     }

@@ -26,9 +26,8 @@ public class xsConfigMedal : MonoBehaviour
 		int passedLevel = Level.getPassedLevel();
 		for (int i = 0; i < fields.Count; i++)
 		{
-			// Convert.ToInt16 throws on empty or non-numeric text, and on values beyond the Int16
-			// range.
-			int livesHigh = Convert.ToInt16(fields[i].text);
+			// Empty or non-numeric text, or a value beyond the Int16 range, counts as 0 medals.
+			int livesHigh = short.TryParse(fields[i].text, out short medals) ? medals : 0;
 			// Levels that are not passed store 0 lives whatever was typed.
 			livesHigh = ((passedLevel >= i + 1) ? xsMedalBar.getLivesFromMedal(livesHigh) : 0);
 			Level.setLivesHigh(i + 1, livesHigh);

@@ -53,7 +53,7 @@ public class xsEnemyMovement : MonoBehaviour {
 			currentWaypoint = 0;
 		}
 		
-		// Cleared even on error, so a failed path leaves the enemy still with no path.
+		// Cleared even on error, so a failed search leaves the enemy on the path it had.
 		seeking = false;
 	}
 	
@@ -111,7 +111,7 @@ public class xsEnemyMovement : MonoBehaviour {
 			}
 		}
 		// Path is resolved asynchronously; Update waits until OnPathComplete clears seeking.
-		path = seeker.StartPath(curPos, exitPos, OnPathComplete);
+		seeker.StartPath(curPos, exitPos, OnPathComplete);
 	}
 	
 	private void createEndParticle(){
@@ -164,7 +164,7 @@ public class xsEnemyMovement : MonoBehaviour {
 			
 					// It counts with the children it would have split into, as totalEnemy counts them.
 					gc.totalEnemyDie += level.countEnemy(gameObject, 1);
-					if (gc.totalEnemyDie >= level.totalEnemy)
+					if (gc.totalEnemyDie >= level.totalEnemy && board._lives > 0)
 						gc.LevelCompleted();
 					
 					Destroy(gameObject);	// destroy enemy

@@ -3,13 +3,13 @@ using UnityEngine;
 public class xsExitConfirmDialog : MonoBehaviour {
 	
 	public void ShareFacebook(){
-	 // The link is URI-escaped before being appended as the query value of the share page.
-	 string url = "https://www.facebook.com/sharer/sharer.php?u=" + System.Uri.EscapeUriString(AdSharing.appStoreLink);
+	 // The link is escaped as data before being appended as the query value of the share page.
+	 string url = "https://www.facebook.com/sharer/sharer.php?u=" + System.Uri.EscapeDataString(AdSharing.appStoreLink);
 		Application.OpenURL(url);
 	}
 	
 	public void ShareTwitter(){
-		string url = "http://twitter.com/home?status=" + System.Uri.EscapeUriString(AdSharing.appStoreLink);
+		string url = "http://twitter.com/home?status=" + System.Uri.EscapeDataString(AdSharing.appStoreLink);
 		Application.OpenURL(url);
 	}
 	

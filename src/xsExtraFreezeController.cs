@@ -46,7 +46,7 @@ public class xsExtraFreezeController : MonoBehaviour {
 			}
 			item.fireWaiting (true);
 			item.playSound ();
-			if (enemy_effect != null) {
+			if (enemy_effect != null && freeze != null) {
 				xsGameController gc = xsGameController.GetController ();
 				if (gc != null) {
 					// A freeze effect is attached under each current enemy except jets, lowered

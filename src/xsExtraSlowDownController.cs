@@ -53,7 +53,7 @@ public class xsExtraSlowDownController : MonoBehaviour {
       }
       item.fireWaiting(true);
       item.playSound();
-      if (enemy_effect != null) {
+      if (enemy_effect != null && slowdown != null) {
         xsGameController gc = xsGameController.GetController();
         if (gc != null) {
           foreach (GameObject obj in gc.listCurrentEnemies) {

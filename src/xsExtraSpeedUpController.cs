@@ -53,7 +53,7 @@ public class xsExtraSpeedUpController : MonoBehaviour {
       }
       item.fireWaiting(true);
       item.playSound();
-      if (effect != null) {
+      if (effect != null && speedup != null) {
         xsGameController gc = xsGameController.GetController();
         if (gc != null) {
           // Effects go on weapon-tagged objects, not enemies.

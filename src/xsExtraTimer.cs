@@ -40,10 +40,12 @@ public class xsExtraTimer : MonoBehaviour {
         time_wait_count = 0;
       }
       // Integer cast truncates, so 2.7 seconds shows as "2".
-      txtTimeWait.text = (int)time_wait_count + string.Empty;
+      if (txtTimeWait != null) {
+        txtTimeWait.text = (int)time_wait_count + string.Empty;
+      }
     }
     else {
-      if (txtTimeWait.text != string.Empty) {
+      if (txtTimeWait != null && txtTimeWait.text != string.Empty) {
         txtTimeWait.text = string.Empty;
       }
       if (item != null) {

@@ -50,9 +50,9 @@ public class xsFireStationMovement : MonoBehaviour {
 		}
 
 		GameObject target = weaponController.getTarget ();
-		// A switch of target is only noticed once a target has already been held. currentTarget
-		// starts null and is never set elsewhere, so this branch never runs as written.
-		if (currentTarget != null) {
+		// A switch from the target fired at last to another one resets the flame; losing the
+		// target is handled below.
+		if (currentTarget != null && target != null) {
 			if (currentTarget != target) {
 				startFire = true;
 				currentTarget = target;
@@ -87,6 +87,7 @@ public class xsFireStationMovement : MonoBehaviour {
 			fireTarget (target);
 
 			startFire = false;
+			currentTarget = target;
 		} else if (ray.main.startSize.constant != 0) {
             ParticleSystem.MainModule main = ray.main;
 			main.startSpeed = ray_startSpeed;

@@ -83,15 +83,14 @@ public class xsGameController : MonoBehaviour
 				GameObject go = hitInfo.collider.gameObject;
 				xsCell cellFromGo = xsCellCache.getCellFromGo(go);
 				List<xsCell> list = this.findCellAround(cellFromGo);
-				bool flag = true;
+				// An edge block on row 0 or column 0 has fewer than four cells and is never free.
+				bool flag = list.Count == 4;
 				bool flag2 = false;
 				// Results are cached per block, so pathfinding runs once per block and not on
 				// every frame of the drag.
 				GroupCellPath groupCellPath = this.findGroupCellPath(list);
 				if (groupCellPath == null)
 				{
-					// The occupancy check applies only to a full 2x2 block. Edge blocks with fewer
-					// cells keep flag=true.
 					if (list.Count == 4)
 					{
 						for (int i = 0; i < list.Count; i++)

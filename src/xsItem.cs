@@ -17,7 +17,7 @@ public class xsItem : MonoBehaviour, IPointerDownHandler, IPointerUpHandler {
 	AudioSource audio_item;
 	xsBoard board;
 	Image icon;
-	bool canBuy = false;
+	bool canBuy = true;
 	
 	public Text txtCost;
 	int Cost;

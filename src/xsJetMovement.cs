@@ -80,7 +80,7 @@ public class xsJetMovement : MonoBehaviour
 						AudioSource.PlayClipAtPoint(this.sound_enemy_pass, Camera.main.transform.position, 0.5f);
 					}
 					this.gc.totalEnemyDie++;
-					if (this.gc.totalEnemyDie >= xsSetupLevel.GetLevel().totalEnemy)
+					if (this.gc.totalEnemyDie >= xsSetupLevel.GetLevel().totalEnemy && xsBoard._lives > 0)
 					{
 						this.gc.LevelCompleted();
 					}

@@ -108,7 +108,7 @@ public class xsPathFinderMovement : MonoBehaviour
                 exitPos = gate.getRandomPoint();
             }
         }
-        path = seeker.StartPath(curPos, exitPos, OnPathComplete);
+        seeker.StartPath(curPos, exitPos, OnPathComplete);
     }
 
     public Seeker getSeeker()

@@ -41,7 +41,7 @@ public class xsWeaponController : MonoBehaviour
 	{
 		// Trigger enter does not fire for enemies already inside when the radius grows, so they
 		// are found by an overlap query.
-		Collider[] colliders = Physics.OverlapSphere (s_collider.transform.position, s_collider.radius, Layers.getLayerMask (Layers.ENEMY));
+		Collider[] colliders = Physics.OverlapSphere (s_collider.transform.position, s_collider.radius * scale, Layers.getLayerMask (Layers.ENEMY));
 		foreach (Collider c in colliders) {
 			GameObject go = c.gameObject;
 			if (weapon.effectWithEnemy (go.tag)) {

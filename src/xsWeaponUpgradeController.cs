@@ -79,7 +79,8 @@ public class xsWeaponUpgradeController : MonoBehaviour
 	{
 		if (!weapon.isUpgrading)
 			return 0;
-		// Percent uses Level, e.g. 3.5 seconds into a 7 second upgrade gives 50.
-		return upgradeTimeCount * 100 / weapon.getUpgradePeriod (weapon.Level);
+		// Percent uses the stored level, as Update does, e.g. 3.5 seconds into a 7 second upgrade
+		// gives 50.
+		return upgradeTimeCount * 100 / weapon.getUpgradePeriod (weapon._level);
 	}
 }

@@ -92,8 +92,8 @@ public class SelectionTests
 		Assert.Contains("Toggle: off\n", Play.Look(play.Run("click Help\nlook ShowTips\n"), "ShowTips"));
 	}
 
-	const string FacebookShare = "open url: https://www.facebook.com/sharer/sharer.php?u=https://play.google.com/store/apps/details?id=com.example.game\n";
-	const string TwitterShare = "open url: http://twitter.com/home?status=https://play.google.com/store/apps/details?id=com.example.game\n";
+	const string FacebookShare = "open url: https://www.facebook.com/sharer/sharer.php?u=https%3A%2F%2Fplay.google.com%2Fstore%2Fapps%2Fdetails%3Fid%3Dcom.example.game\n";
+	const string TwitterShare = "open url: http://twitter.com/home?status=https%3A%2F%2Fplay.google.com%2Fstore%2Fapps%2Fdetails%3Fid%3Dcom.example.game\n";
 
 	[Fact]
 	public void ExitDialogSharesCancelsAndQuitsAfterTheAdBackPress()
@@ -137,7 +137,7 @@ public class SelectionTests
 	}
 
 	[Fact]
-	public void ProgressEditorShowsAndSavesProgressAndStopsAtABadMedalField()
+	public void ProgressEditorShowsAndSavesProgressCountingABadMedalFieldAsNone()
 	{
 		var play = new Play();
 		string first = play.Run(Progress(3, 3, 2, 1) + "look ModalPanel\nlook ModalPanel/txtInfo\nclick ModalOK\nlook ModalPanel\n"
@@ -145,14 +145,14 @@ public class SelectionTests
 		Assert.StartsWith("ModalPanel: active", Play.Look(first, "ModalPanel", 0));
 		Assert.Contains("Text: \"Update success\"", Play.Look(first, "txtInfo"));
 		Assert.StartsWith("ModalPanel: inactive", Play.Look(first, "ModalPanel", 1));
-		Assert.Contains("error: FormatException", first);
+		Assert.DoesNotContain("error", first);
 
 		string second = play.Run("look cbPassM03\nlook cbPassM04\nlook ipStarM01\nlook ipStarM02\nlook ipStarM03\nlook Level4\nlook Level5\n");
 		Assert.Contains("Toggle: on", Play.Look(second, "cbPassM03"));
 		Assert.Contains("Toggle: off", Play.Look(second, "cbPassM04"));
 		Assert.Contains("InputField: \"1\"", Play.Look(second, "ipStarM01"));
-		Assert.Contains("InputField: \"2\"", Play.Look(second, "ipStarM02"));
-		Assert.Contains("InputField: \"1\"", Play.Look(second, "ipStarM03"));
+		Assert.Contains("InputField: \"1\"", Play.Look(second, "ipStarM02")); // a passed level's least
+		Assert.Contains("InputField: \"3\"", Play.Look(second, "ipStarM03"));
 		Assert.Contains("alpha 1\n", Play.Look(second, "Level4"));
 		Assert.Contains("alpha 0.1\n", Play.Look(second, "Level5"));
 	}

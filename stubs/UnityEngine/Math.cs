@@ -276,6 +276,7 @@ namespace UnityEngine
 		public static float Abs(float f) => Math.Abs(f);
 		public static int Max(int a, int b) => Math.Max(a, b);
 		public static float Max(float a, float b) => Math.Max(a, b);
+		public static float Min(float a, float b) => Math.Min(a, b);
 		internal static float Clamp(float v, float min, float max) => v < min ? min : v > max ? max : v;
 		internal static float Clamp01(float v) => Clamp(v, 0, 1);
 
