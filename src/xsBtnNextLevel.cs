@@ -26,12 +26,12 @@ public class xsBtnNextLevel : MonoBehaviour
 			return;
 		}
 		this.processing = true;
-		int num = Level.getCurrentLevel() + 1;
-		if (num <= Level.getMaxLevel())
+		int nextLevel = Level.getCurrentLevel() + 1;
+		if (nextLevel <= Level.getMaxLevel())
 		{
 			// The next mission becomes the current level before its scene, "Zone" + number, loads.
-			Level.setCurrentLevel(num);
-			SceneManager.LoadSceneAsync(xsSceneConfig.SCENE_NAME_MISSION + num);
+			Level.setCurrentLevel(nextLevel);
+			SceneManager.LoadSceneAsync(xsSceneConfig.SCENE_NAME_MISSION + nextLevel);
 		}
 		this.processing = false;
 	}

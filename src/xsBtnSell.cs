@@ -31,8 +31,8 @@ public class xsBtnSell : MonoBehaviour
 		this.processing = true;
 		if (this.gc != null && this.gc.weaponSelected != null)
 		{
-			xsSetupUI xsSetupUI = xsSetupUI.GetUI();
-			GameObject[][] allCells = xsSetupUI.getAllCells();
+			xsSetupUI ui = xsSetupUI.GetUI();
+			GameObject[][] allCells = ui.getAllCells();
 			int i = 0;
 			while (i < allCells.Length)
 			{
@@ -53,37 +53,37 @@ public class xsBtnSell : MonoBehaviour
 				i++;
 			}
 			xsWeapon weapon = xsWeaponCache.getWeapon(this.gc.weaponSelected);
-			int num = 0;
+			int refund = 0;
 			if (weapon != null)
 			{
-				// The weapon is deactivated before it is destroyed below; num stays 0 if it has no
+				// The weapon is deactivated before it is destroyed below; refund stays 0 if it has no
 				// xsWeapon.
 				weapon.active = false;
-				num = weapon.Sell;
+				refund = weapon.Sell;
 			}
 			if (this.sound_action != null)
 			{
 				AudioSource.PlayClipAtPoint(this.sound_action, Camera.main.transform.position, 0.5f);
 			}
-			GameObject gameObject = xsPool.get(xsPool.TYPE_WEAPON_DESTROY_SYSTERM);
-			if (gameObject == null && this.destroyParticleSystem != null)
+			GameObject effect = xsPool.get(xsPool.TYPE_WEAPON_DESTROY_SYSTERM);
+			if (effect == null && this.destroyParticleSystem != null)
 			{
 				// Uses a pooled destroy effect when one exists, otherwise instantiates one at the
 				// weapon.
-				gameObject = UnityEngine.Object.Instantiate<GameObject>(this.destroyParticleSystem, this.gc.weaponSelected.transform.position, this.destroyParticleSystem.transform.rotation);
+				effect = UnityEngine.Object.Instantiate<GameObject>(this.destroyParticleSystem, this.gc.weaponSelected.transform.position, this.destroyParticleSystem.transform.rotation);
 			}
-			if (gameObject != null)
+			if (effect != null)
 			{
-				gameObject.transform.position = this.gc.weaponSelected.transform.position;
-				xsWeaponDestroySystem weaponDestroy = xsWeaponCache.getWeaponDestroy(gameObject);
+				effect.transform.position = this.gc.weaponSelected.transform.position;
+				xsWeaponDestroySystem weaponDestroy = xsWeaponCache.getWeaponDestroy(effect);
 				if (weaponDestroy != null)
 				{
 					weaponDestroy.reset();
 				}
 			}
 			// The cash text floats 1 unit above the weapon's position, taken before destruction.
-			Vector3 vector = this.gc.weaponSelected.transform.position;
-			vector.y += 1f;
+			Vector3 cashPos = this.gc.weaponSelected.transform.position;
+			cashPos.y += 1f;
 			UnityEngine.Object.Destroy(this.gc.weaponSelected);
 			// Paths are recalculated after the weapon is removed, so enemies route through the
 			// freed cells.
@@ -91,9 +91,9 @@ public class xsBtnSell : MonoBehaviour
 			this.gc.recalculateEnemyPath();
 			if (this.board != null)
 			{
-				this.board.addCash(num);
+				this.board.addCash(refund);
 				this.board.updateBoard();
-				xsCashFloat.DisplayCashFloat(vector, num + "$");
+				xsCashFloat.DisplayCashFloat(cashPos, refund + "$");
 			}
 			xsPathFinderMovement.resetPathFinder();
 			this.gc.setWeaponSelection(null);

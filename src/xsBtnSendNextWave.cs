@@ -96,17 +96,17 @@ public class xsBtnSendNextWave : MonoBehaviour
 					{
 						// The birth effect rises 2 units above the spawn point and comes from the
 						// pool when one is available.
-						GameObject gameObject = xsPool.get(xsPool.TYPE_ENEMY_BORN_PARTICLE);
-						Vector3 a = position;
-						a.y += 2f;
-						if (gameObject == null)
+						GameObject bornParticle = xsPool.get(xsPool.TYPE_ENEMY_BORN_PARTICLE);
+						Vector3 bornPos = position;
+						bornPos.y += 2f;
+						if (bornParticle == null)
 						{
-							gameObject = UnityEngine.Object.Instantiate<GameObject>(pt_BornParticle, a, Quaternion.identity);
+							bornParticle = UnityEngine.Object.Instantiate<GameObject>(pt_BornParticle, bornPos, Quaternion.identity);
 						}
-						if (gameObject != null)
+						if (bornParticle != null)
 						{
-							gameObject.transform.position = a;
-							xsEnemyBornParticleController enemyBornParticle = xsEnemyCache.getBornParticle(gameObject);
+							bornParticle.transform.position = bornPos;
+							xsEnemyBornParticleController enemyBornParticle = xsEnemyCache.getBornParticle(bornParticle);
 							if (enemyBornParticle != null)
 							{
 								enemyBornParticle.reset();
@@ -120,13 +120,13 @@ public class xsBtnSendNextWave : MonoBehaviour
 				}
 				else if (enemy.tag == Tags.JET)
 				{
-					GameObject gameObject2 = gc.gateJet[UnityEngine.Random.Range(0, gc.gateJet.Length)];
-					xsJetGate component = gameObject2.GetComponent<xsJetGate>();
-					Vector3 position2 = component.listBase[UnityEngine.Random.Range(0, component.listBase.Count)].position;
-					enemy.transform.position = position2;
-					xsJetMovement component2 = enemy.GetComponent<xsJetMovement>();
-					component2.setDirection(component.direction);
-					component2.activated = true;
+					GameObject jetGateGo = gc.gateJet[UnityEngine.Random.Range(0, gc.gateJet.Length)];
+					xsJetGate jetGate = jetGateGo.GetComponent<xsJetGate>();
+					Vector3 basePos = jetGate.listBase[UnityEngine.Random.Range(0, jetGate.listBase.Count)].position;
+					enemy.transform.position = basePos;
+					xsJetMovement jetMovement = enemy.GetComponent<xsJetMovement>();
+					jetMovement.setDirection(jetGate.direction);
+					jetMovement.activated = true;
 				}
 				// No wait after the last enemy, so the counter decrements right away.
 				if (i < qty - 1)

@@ -19,8 +19,8 @@ public class xsBtnStartWave : MonoBehaviour
 		board = xsBoard.getBoard();
 		board.updateWave();
 		
-		Button strtMyButton = GetComponent<Button>();
-        strtMyButton.onClick.AddListener(delegate () { action(); });
+		Button button = GetComponent<Button>();
+        button.onClick.AddListener(delegate () { action(); });
 	}
 	
 	public void action(){

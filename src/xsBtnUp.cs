@@ -15,8 +15,8 @@ public class xsBtnUp : MonoBehaviour
 		board = xsBoard.getBoard();
 		audioSource = GetComponent<AudioSource>();
 		
-		Button strtMyButton = GetComponent<Button>();
-        strtMyButton.onClick.AddListener(delegate () { Upgrade(); });
+		Button button = GetComponent<Button>();
+        button.onClick.AddListener(delegate () { Upgrade(); });
 	}
 	
 	/// <summary>

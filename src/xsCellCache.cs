@@ -17,12 +17,12 @@ public class xsCellCache
 		{
 			return mapCell[go];
 		}
-		xsCell xsCell = go.GetComponent<xsCell>();
-		if (xsCell != null)
+		xsCell component = go.GetComponent<xsCell>();
+		if (component != null)
 		{
-			mapCell[go] = xsCell;
+			mapCell[go] = component;
 		}
-		return xsCell;
+		return component;
 	}
 
 	public static Dictionary<GameObject, xsCell> mapCell = new Dictionary<GameObject, xsCell>();

@@ -11,15 +11,15 @@ public class xsConfigLevelComplete : MonoBehaviour
 		int passedLevel = Level.getPassedLevel();
 		for (int i = 1; i <= 7; i++)
 		{
-			Toggle component = base.transform.Find("cbPassM0" + i).GetComponent<Toggle>();
-			component.isOn = (passedLevel >= i);
-			fields.Add(component);
+			Toggle toggle = base.transform.Find("cbPassM0" + i).GetComponent<Toggle>();
+			toggle.isOn = (passedLevel >= i);
+			fields.Add(toggle);
 		}
 	}
 
 	public void save()
 	{
-		int num = 0;
+		int passed = 0;
 		// The highest checked toggle wins, and gaps below it are ignored. With toggles 1 and 3 on,
 		// passed is 3 and high is 4.
 		for (int i = fields.Count - 1; i >= 0; i--)
@@ -27,13 +27,13 @@ public class xsConfigLevelComplete : MonoBehaviour
 			Toggle toggle = fields[i];
 			if (toggle != null && toggle.isOn)
 			{
-				num = i + 1;
+				passed = i + 1;
 				break;
 			}
 		}
 		// With nothing checked, passed level is 0 and high level is 1.
-		Level.setPassedLevel(num);
-		Level.setHightLevel(num + 1);
+		Level.setPassedLevel(passed);
+		Level.setHightLevel(passed + 1);
 	}
 
 	private List<Toggle> fields;

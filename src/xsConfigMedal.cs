@@ -14,10 +14,10 @@ public class xsConfigMedal : MonoBehaviour
 		int passedLevel = Level.getPassedLevel();
 		for (int i = 1; i <= 7; i++)
 		{
-			InputField component = base.transform.Find("ipStarM0" + i).GetComponent<InputField>();
+			InputField field = base.transform.Find("ipStarM0" + i).GetComponent<InputField>();
 			// Levels that are not yet passed show 0 medals.
-			component.text = ((passedLevel >= i) ? xsMedalBar.getNumberOfMedal(Level.getLivesHigh(i)) : 0) + string.Empty;
-			fields.Add(component);
+			field.text = ((passedLevel >= i) ? xsMedalBar.getNumberOfMedal(Level.getLivesHigh(i)) : 0) + string.Empty;
+			fields.Add(field);
 		}
 	}
 

@@ -57,8 +57,8 @@ public class xsExtraSpeedUpController : MonoBehaviour {
         xsGameController gc = xsGameController.GetController();
         if (gc != null) {
           // Effects go on weapon-tagged objects, not enemies.
-          GameObject[] enemies = GameObject.FindGameObjectsWithTag(Tags.WEAPON);
-          foreach (GameObject obj in enemies) {
+          GameObject[] weapons = GameObject.FindGameObjectsWithTag(Tags.WEAPON);
+          foreach (GameObject obj in weapons) {
             if (obj == null || obj.tag == Tags.JET) {
               continue;
             }

@@ -69,11 +69,11 @@ public class xsGameController : MonoBehaviour
 		{
 			// Shifts the ray by 7 px plus the drag offsets, so the cell under the dragged item is
 			// tested rather than the cell under the pointer.
-			float num = 7f;
-			float num2 = 7f;
+			float offsetHorizontal = 7f;
+			float offsetVertical = 7f;
 			Vector3 position = new Vector3(Input.mousePosition.x, Input.mousePosition.y, Input.mousePosition.z);
-			position.x += num - xsIni.P_ITEM_DRAG_SPACE_HORIZONTAL;
-			position.y += num2 + xsIni.P_ITEM_DRAG_SPACE_VERTICAL;
+			position.x += offsetHorizontal - xsIni.P_ITEM_DRAG_SPACE_HORIZONTAL;
+			position.y += offsetVertical + xsIni.P_ITEM_DRAG_SPACE_VERTICAL;
 			Ray ray = Camera.main.ScreenPointToRay(position);
 			RaycastHit hitInfo;
 			// The CELL layer is tried first. Obstacles are hit only when no free cell lies under
@@ -81,62 +81,62 @@ public class xsGameController : MonoBehaviour
 			if (Physics.Raycast(ray, out hitInfo, float.PositiveInfinity, (int)Layers.getLayerMask(Layers.CELL)) || Physics.Raycast(ray, out hitInfo, float.PositiveInfinity, (int)Layers.getLayerMask(Layers.OBSTACLES)))
 			{
 				GameObject go = hitInfo.collider.gameObject;
-				xsCell cellFromGo = xsCellCache.getCellFromGo(go);
-				List<xsCell> list = this.findCellAround(cellFromGo);
+				xsCell cell = xsCellCache.getCellFromGo(go);
+				List<xsCell> block = this.findCellAround(cell);
 				// An edge block on row 0 or column 0 has fewer than four cells and is never free.
-				bool flag = list.Count == 4;
-				bool flag2 = false;
+				bool isEmpty = block.Count == 4;
+				bool canMove = false;
 				// Results are cached per block, so pathfinding runs once per block and not on
 				// every frame of the drag.
-				GroupCellPath groupCellPath = this.findGroupCellPath(list);
+				GroupCellPath groupCellPath = this.findGroupCellPath(block);
 				if (groupCellPath == null)
 				{
-					if (list.Count == 4)
+					if (block.Count == 4)
 					{
-						for (int i = 0; i < list.Count; i++)
+						for (int i = 0; i < block.Count; i++)
 						{
-							if (!list[i].IsEmpty())
+							if (!block[i].IsEmpty())
 							{
-								flag = false;
+								isEmpty = false;
 								break;
 							}
 						}
 					}
-					if (flag)
+					if (isEmpty)
 					{
-						flag2 = this.existPath(list);
+						canMove = this.existPath(block);
 					}
-					groupCellPath = new GroupCellPath(list, flag, flag2);
+					groupCellPath = new GroupCellPath(block, isEmpty, canMove);
 					this.listGroupCellPath.Add(groupCellPath);
 				}
-				flag = groupCellPath.isEmpty;
-				flag2 = groupCellPath.canMove;
+				isEmpty = groupCellPath.isEmpty;
+				canMove = groupCellPath.canMove;
 				// The lists must match in order. If the block is the same as last frame, nothing
 				// is recoloured.
-				bool flag3 = true;
+				bool sameBlock = true;
 				if (this.lastHitCell != null)
 				{
-					if (this.lastHitCell.Count == list.Count)
+					if (this.lastHitCell.Count == block.Count)
 					{
 						for (int j = 0; j < this.lastHitCell.Count; j++)
 						{
-							if (list[j] != this.lastHitCell[j])
+							if (block[j] != this.lastHitCell[j])
 							{
-								flag3 = false;
+								sameBlock = false;
 								break;
 							}
 						}
 					}
 					else
 					{
-						flag3 = false;
+						sameBlock = false;
 					}
 				}
 				else
 				{
-					flag3 = false;
+					sameBlock = false;
 				}
-				if (flag3)
+				if (sameBlock)
 				{
 					return;
 				}
@@ -146,20 +146,20 @@ public class xsGameController : MonoBehaviour
 				}
 				// A free block with a path gets a highlight, and a blocked block gets the error
 				// colour. An occupied block with a path is only cleared.
-				if (flag2)
+				if (canMove)
 				{
-					if (flag)
+					if (isEmpty)
 					{
-						this.setCellHighligh(list, true);
+						this.setCellHighligh(block, true);
 						this.changeRangeColor(true);
 					}
 				}
 				else
 				{
-					this.setCellError(list, true);
+					this.setCellError(block, true);
 					this.changeRangeColor(false);
 				}
-				this.lastHitCell = list;
+				this.lastHitCell = block;
 			}
 			else if (this.lastHitCell != null)
 			{
@@ -208,23 +208,23 @@ public class xsGameController : MonoBehaviour
 	public void updateSelection()
 	{
 		Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
-		RaycastHit[] array = Physics.RaycastAll(ray, float.PositiveInfinity, (int)Layers.getLayerMask(Layers.WEAPON));
-		bool flag = false;
-		if (array != null && array.Length > 0)
+		RaycastHit[] hits = Physics.RaycastAll(ray, float.PositiveInfinity, (int)Layers.getLayerMask(Layers.WEAPON));
+		bool selected = false;
+		if (hits != null && hits.Length > 0)
 		{
-			for (int i = array.Length - 1; i >= 0; i--)
+			for (int i = hits.Length - 1; i >= 0; i--)
 			{
-				RaycastHit raycastHit = array[i];
+				RaycastHit raycastHit = hits[i];
 				// Only box colliders count, and the last one in the hit array wins.
 				if (raycastHit.collider.GetType() == typeof(BoxCollider))
 				{
-					flag = true;
+					selected = true;
 					this.setWeaponSelection(raycastHit.collider.gameObject);
 					break;
 				}
 			}
 		}
-		if (!flag)
+		if (!selected)
 		{
 			this.setWeaponSelection(null);
 		}
@@ -237,12 +237,12 @@ public class xsGameController : MonoBehaviour
 	/// </summary>
 	private bool existPath(List<xsCell> currentCells)
 	{
-		int[][] array = this.getCurrentMapCell();
+		int[][] map = this.getCurrentMapCell();
 		for (int i = 0; i < currentCells.Count; i++)
 		{
 			int row = currentCells[i].row;
 			int col = currentCells[i].col;
-			if (array[row][col] == 0)
+			if (map[row][col] == 0)
 			{
 				return false;
 			}
@@ -250,12 +250,12 @@ public class xsGameController : MonoBehaviour
 		for (int j = 0; j < this.gateEntry.Length; j++)
 		{
 			string[] locCenter = xsGateCache.getGateFromGo(this.gateEntry[j]).getLocCenter();
-			string[] locCenter2 = xsGateCache.getGateFromGo(xsGateCache.getGateFromGo(this.gateEntry[j]).GateTo).getLocCenter();
-			if (locCenter == null || locCenter2 == null)
+			string[] locCenterTo = xsGateCache.getGateFromGo(xsGateCache.getGateFromGo(this.gateEntry[j]).GateTo).getLocCenter();
+			if (locCenter == null || locCenterTo == null)
 			{
 				return false;
 			}
-			bool flag = false;
+			bool found = false;
 			// Only the first centre location of each gate is used. Locations have the form
 			// "row-col".
 			for (int k = 0; k < 1; k++)
@@ -264,34 +264,34 @@ public class xsGameController : MonoBehaviour
 				{
 					"-"
 				};
-				string[] array2 = locCenter[k].Split(separator, StringSplitOptions.RemoveEmptyEntries);
-				int row2 = Convert.ToInt32(array2[0]);
-				int col2 = Convert.ToInt32(array2[1]);
+				string[] start = locCenter[k].Split(separator, StringSplitOptions.RemoveEmptyEntries);
+				int startRow = Convert.ToInt32(start[0]);
+				int startCol = Convert.ToInt32(start[1]);
 				for (int l = 0; l < 1; l++)
 				{
-					string[] array3 = locCenter2[l].Split(separator, StringSplitOptions.RemoveEmptyEntries);
-					int finishRow = Convert.ToInt32(array3[0]);
-					int finishCol = Convert.ToInt32(array3[1]);
+					string[] finish = locCenterTo[l].Split(separator, StringSplitOptions.RemoveEmptyEntries);
+					int finishRow = Convert.ToInt32(finish[0]);
+					int finishCol = Convert.ToInt32(finish[1]);
 					// The map is rebuilt for each gate because createMap writes the finish marker
-					// into the array it returns.
-					array = this.createMap(finishRow, finishCol);
+					// into the map it returns.
+					map = this.createMap(finishRow, finishCol);
 					for (int m = 0; m < currentCells.Count; m++)
 					{
-						array[currentCells[m].row][currentCells[m].col] = 0;
+						map[currentCells[m].row][currentCells[m].col] = 0;
 					}
-					ArrayList arrayList = xsPathFinding.shortestPath(array, row2, col2);
-					if (arrayList.Count > 0)
+					ArrayList path = xsPathFinding.shortestPath(map, startRow, startCol);
+					if (path.Count > 0)
 					{
-						flag = true;
+						found = true;
 						break;
 					}
 				}
-				if (flag)
+				if (found)
 				{
 					break;
 				}
 			}
-			if (!flag)
+			if (!found)
 			{
 				return false;
 			}
@@ -301,47 +301,47 @@ public class xsGameController : MonoBehaviour
 
 	public int[][] createMap(int finishRow, int finishCol)
 	{
-		int[][] array = this.getCurrentMapCell();
+		int[][] map = this.getCurrentMapCell();
 		string[] specialCells = this.ui.getSpecialCells();
 		if (specialCells != null && specialCells.Length > 0)
 		{
 			for (int i = 0; i < specialCells.Length; i++)
 			{
-				string text = specialCells[i];
+				string loc = specialCells[i];
 				string[] separator = new string[]
 				{
 					"-"
 				};
-				string[] array2 = text.Split(separator, StringSplitOptions.RemoveEmptyEntries);
-				int num = Convert.ToInt32(array2[0]);
-				int num2 = Convert.ToInt32(array2[1]);
+				string[] parts = loc.Split(separator, StringSplitOptions.RemoveEmptyEntries);
+				int row = Convert.ToInt32(parts[0]);
+				int col = Convert.ToInt32(parts[1]);
 				// Special cells are forced walkable whatever their occupancy.
-				array[num][num2] = 1;
+				map[row][col] = 1;
 			}
 		}
-		array[finishRow][finishCol] = 3;
-		return array;
+		map[finishRow][finishCol] = 3;
+		return map;
 	}
 
 	public int[][] getCurrentMapCell()
 	{
-		GameObject[][] array = this.ui.getAllCells();
-		int[][] array2 = new int[array.Length][];
-		for (int i = 0; i < array.Length; i++)
+		GameObject[][] allCells = this.ui.getAllCells();
+		int[][] map = new int[allCells.Length][];
+		for (int i = 0; i < allCells.Length; i++)
 		{
-			array2[i] = new int[array[i].Length];
-			for (int j = 0; j < array[i].Length; j++)
+			map[i] = new int[allCells[i].Length];
+			for (int j = 0; j < allCells[i].Length; j++)
 			{
-				xsCell cellFromGo = xsCellCache.getCellFromGo(array[i][j]);
-				if (cellFromGo != null)
+				xsCell cell = xsCellCache.getCellFromGo(allCells[i][j]);
+				if (cell != null)
 				{
 					// Cells with no xsCell stay 0 and block the path. Moveable cells count as open
 					// even when occupied.
-					array2[i][j] = ((cellFromGo.IsEmpty() || cellFromGo.moveable) ? 1 : 0);
+					map[i][j] = ((cell.IsEmpty() || cell.moveable) ? 1 : 0);
 				}
 			}
 		}
-		return array2;
+		return map;
 	}
 
 	public GameObject putItem(int item_id)
@@ -357,17 +357,17 @@ public class xsGameController : MonoBehaviour
 		}
 		bool isEmpty = groupCellPath.isEmpty;
 		bool canMove = groupCellPath.canMove;
-		GameObject gameObject = null;
+		GameObject item = null;
 		if (canMove && isEmpty)
 		{
 			// The indices rely on findCellAround's order: cell, left, up-left, up. x is the
 			// midpoint of the cell and its left neighbour (x=2 and x=1 give 1.5). z is the
 			// midpoint of the cell and the cell above.
-			Vector3 vector = new Vector3((this.lastHitCell[0].gameObject.transform.position.x + this.lastHitCell[1].gameObject.transform.position.x) / 2f, xsSetupUI.TARGET_POSITION_Y, (this.lastHitCell[0].gameObject.transform.position.z + this.lastHitCell[3].gameObject.transform.position.z) / 2f);
-			gameObject = (UnityEngine.Object.Instantiate(this.source[item_id], vector, this.source[item_id].transform.rotation) as GameObject);
+			Vector3 position = new Vector3((this.lastHitCell[0].gameObject.transform.position.x + this.lastHitCell[1].gameObject.transform.position.x) / 2f, xsSetupUI.TARGET_POSITION_Y, (this.lastHitCell[0].gameObject.transform.position.z + this.lastHitCell[3].gameObject.transform.position.z) / 2f);
+			item = (UnityEngine.Object.Instantiate(this.source[item_id], position, this.source[item_id].transform.rotation) as GameObject);
 			for (int i = 0; i < this.lastHitCell.Count; i++)
 			{
-				this.lastHitCell[i].setObjectOn(gameObject);
+				this.lastHitCell[i].setObjectOn(item);
 				// Each cell becomes an obstacle before the A* graph is updated over its bounds, so
 				// the graph sees the new blocker.
 				this.lastHitCell[i].setObstacles(true);
@@ -379,18 +379,18 @@ public class xsGameController : MonoBehaviour
 			xsPathFinderMovement.resetPathFinder();
 			// Power bases recount their neighbours, so a new tower or a new base gets its boost.
 			xsPowerBase.revalidateAll();
-			this.setWeaponSelection(gameObject);
+			this.setWeaponSelection(item);
 			// A pooled effect is used first, and a new one is made only when the pool is empty.
-			GameObject gameObject2 = xsPool.get(xsPool.TYPE_WEAPON_CREATOR_SYSTERM);
-			vector.y -= 0.1f;
-			if (gameObject2 == null && this.creatorParticleSystem != null)
+			GameObject creator = xsPool.get(xsPool.TYPE_WEAPON_CREATOR_SYSTERM);
+			position.y -= 0.1f;
+			if (creator == null && this.creatorParticleSystem != null)
 			{
-				gameObject2 = (UnityEngine.Object.Instantiate(this.creatorParticleSystem, vector, this.creatorParticleSystem.transform.rotation) as GameObject);
+				creator = (UnityEngine.Object.Instantiate(this.creatorParticleSystem, position, this.creatorParticleSystem.transform.rotation) as GameObject);
 			}
-			if (gameObject2 != null)
+			if (creator != null)
 			{
-				gameObject2.transform.position = vector;
-				xsWeaponCreatorSystem weaponCreator = xsWeaponCache.getWeaponCreator(gameObject2);
+				creator.transform.position = position;
+				xsWeaponCreatorSystem weaponCreator = xsWeaponCache.getWeaponCreator(creator);
 				if (weaponCreator != null)
 				{
 					weaponCreator.reset();
@@ -408,7 +408,7 @@ public class xsGameController : MonoBehaviour
 		// After placement, only blocks that are occupied and have no path stay cached. Entries
 		// that were placeable before are dropped because the grid has changed.
 		this.removeCellPath_EmptyAndCanMove();
-		return gameObject;
+		return item;
 	}
 
 	public void setWeaponSelection(GameObject weapon)
@@ -429,35 +429,35 @@ public class xsGameController : MonoBehaviour
 			xsWeaponCache.getWeaponSelection(this.weaponSelected).setSelected(true);
 		}
 		xsWeaponInfoPanel.getInfoPanel().resetInfo();
-		xsUpSellController xsUpSellController = xsUpSellController.getController();
-		if (xsUpSellController != null)
+		xsUpSellController upSellController = xsUpSellController.getController();
+		if (upSellController != null)
 		{
-			xsUpSellController.updateInfo();
+			upSellController.updateInfo();
 		}
-		xsUpgradeBarManager cache = xsUpgradeBarManager.getCache();
-		if (cache != null)
+		xsUpgradeBarManager upgradeBarManager = xsUpgradeBarManager.getCache();
+		if (upgradeBarManager != null)
 		{
-			cache.fireActive(weapon != null);
+			upgradeBarManager.fireActive(weapon != null);
 		}
 		xsFloatPanelController.show(this.weaponSelected != null);
 	}
 
 	public void recalculateEnemyPath()
 	{
-		GameObject[] array = GameObject.FindGameObjectsWithTag(Tags.ENERMY);
-		if (array != null && array.Length > 0)
+		GameObject[] enemies = GameObject.FindGameObjectsWithTag(Tags.ENERMY);
+		if (enemies != null && enemies.Length > 0)
 		{
-			ArrayList arrayList = new ArrayList(array);
-			while (arrayList.Count > 0)
+			ArrayList remaining = new ArrayList(enemies);
+			while (remaining.Count > 0)
 			{
 				// Enemies re-seek in random order, not in scene order.
-				int index = UnityEngine.Random.Range(0, arrayList.Count);
-				xsEnemyMovement enemyMovement = xsEnemyCache.getEnemyMovement((GameObject)arrayList[index]);
+				int index = UnityEngine.Random.Range(0, remaining.Count);
+				xsEnemyMovement enemyMovement = xsEnemyCache.getEnemyMovement((GameObject)remaining[index]);
 				if (enemyMovement != null)
 				{
 					enemyMovement.StartSeek();
 				}
-				arrayList.RemoveAt(index);
+				remaining.RemoveAt(index);
 			}
 		}
 	}
@@ -470,31 +470,31 @@ public class xsGameController : MonoBehaviour
 	{
 		if (this.mapCellAround.ContainsKey(cell))
 		{
-			List<xsCell> list = this.mapCellAround[cell];
-			if (list != null && list.Count > 0)
+			List<xsCell> cached = this.mapCellAround[cell];
+			if (cached != null && cached.Count > 0)
 			{
-				return list;
+				return cached;
 			}
 		}
-		List<xsCell> list2 = new List<xsCell>();
+		List<xsCell> cells = new List<xsCell>();
 		GameObject[][] allCells = this.ui.getAllCells();
 		int row = cell.row;
 		int col = cell.col;
-		list2.Add(cell);
+		cells.Add(cell);
 		if (col > 0)
 		{
-			list2.Add(xsCellCache.getCellFromGo(allCells[row][col - 1]));
+			cells.Add(xsCellCache.getCellFromGo(allCells[row][col - 1]));
 		}
 		if (row > 0 && col > 0)
 		{
-			list2.Add(xsCellCache.getCellFromGo(allCells[row - 1][col - 1]));
+			cells.Add(xsCellCache.getCellFromGo(allCells[row - 1][col - 1]));
 		}
 		if (row > 0)
 		{
-			list2.Add(xsCellCache.getCellFromGo(allCells[row - 1][col]));
+			cells.Add(xsCellCache.getCellFromGo(allCells[row - 1][col]));
 		}
-		this.mapCellAround[cell] = list2;
-		return list2;
+		this.mapCellAround[cell] = cells;
+		return cells;
 	}
 
 	public void GameOver()
@@ -561,19 +561,19 @@ public class xsGameController : MonoBehaviour
 		}
 		xsMenuManager.showLoading();
 		int Current_Level = Level.getCurrentLevel();
-		int num = Level.getHighLevel();
+		int highLevel = Level.getHighLevel();
 		// A stored high level of 0 or less is treated as 1.
-		if (num <= 0)
+		if (highLevel <= 0)
 		{
-			num = 1;
+			highLevel = 1;
 		}
 		// The next level unlocks only when the highest level was just beaten and it is below the
 		// maximum.
-		if (Current_Level == num && num < Level.getMaxLevel())
+		if (Current_Level == highLevel && highLevel < Level.getMaxLevel())
 		{
-			num++;
+			highLevel++;
 		}
-		Level.setHightLevel(num);
+		Level.setHightLevel(highLevel);
 		int passedLevel = Level.getPassedLevel();
 		if (Current_Level > passedLevel)
 		{
@@ -636,10 +636,10 @@ public class xsGameController : MonoBehaviour
 		{
 			return xsGameController.gc_cache;
 		}
-		GameObject gameObject = GameObject.FindGameObjectWithTag(Tags.ENVIRONMENT);
-		if (gameObject != null)
+		GameObject environment = GameObject.FindGameObjectWithTag(Tags.ENVIRONMENT);
+		if (environment != null)
 		{
-			xsGameController.gc_cache = gameObject.GetComponent<xsGameController>();
+			xsGameController.gc_cache = environment.GetComponent<xsGameController>();
 		}
 		return xsGameController.gc_cache;
 	}
@@ -651,9 +651,9 @@ public class xsGameController : MonoBehaviour
 			Level.addEnemyKilled(this.totalEnemyDie);
 			this.totalEnemyDie = 0;
 		}
-		xsBoard xsBoard = xsBoard.getBoard();
-		Level.setLastLives(xsBoard._lives);
-		Level.setLastKilled(xsBoard._killed);
+		xsBoard board = xsBoard.getBoard();
+		Level.setLastLives(board._lives);
+		Level.setLastKilled(board._killed);
 		// Restores the chosen game speed, because setPause(true) leaves timeScale at 0 across the
 		// scene load.
 		if (this.isPause())
@@ -675,15 +675,15 @@ public class xsGameController : MonoBehaviour
 
 	public List<GameObject> getRandomTargets()
 	{
-		List<GameObject> list = new List<GameObject>();
+		List<GameObject> targets = new List<GameObject>();
 		// Shuffles a copy, so listCurrentEnemies keeps its order.
-		List<GameObject> list2 = new List<GameObject>(this.listCurrentEnemies);
-		while (list2.Count > 0)
+		List<GameObject> remaining = new List<GameObject>(this.listCurrentEnemies);
+		while (remaining.Count > 0)
 		{
-			int index = UnityEngine.Random.Range(0, list2.Count);
-			list.Add(list2[index]);
-			list2.RemoveAt(index);
+			int index = UnityEngine.Random.Range(0, remaining.Count);
+			targets.Add(remaining[index]);
+			remaining.RemoveAt(index);
 		}
-		return list;
+		return targets;
 	}
 }

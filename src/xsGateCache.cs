@@ -17,12 +17,12 @@ public class xsGateCache
 		{
 			return mapGate[go];
 		}
-		xsGate xsGate = go.GetComponent<xsGate>();
-		if (xsGate != null)
+		xsGate component = go.GetComponent<xsGate>();
+		if (component != null)
 		{
-			mapGate[go] = xsGate;
+			mapGate[go] = component;
 		}
-		return xsGate;
+		return component;
 	}
 
 	public static Dictionary<GameObject, xsGate> mapGate = new Dictionary<GameObject, xsGate>();

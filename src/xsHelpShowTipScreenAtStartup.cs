@@ -9,14 +9,14 @@ public class xsHelpShowTipScreenAtStartup : MonoBehaviour {
 	void Start () {
 		toggle = GetComponent<Toggle>();
 		if(toggle != null){
-			string walue = PlayerPrefs.GetString(xsGuideDontShowAtStartup.DONT_SHOW_GUIDE_AT_STARTUP);
+			string saved = PlayerPrefs.GetString(xsGuideDontShowAtStartup.DONT_SHOW_GUIDE_AT_STARTUP);
 			// A missing key reads as empty and counts as "N", so by default the guide shows at
 			// startup and the toggle is on.
-			if(string.IsNullOrEmpty(walue)){
-				walue = "N";
+			if(string.IsNullOrEmpty(saved)){
+				saved = "N";
 			}
 			
-			bool value = "N".Equals(walue) ? true : false;
+			bool value = "N".Equals(saved) ? true : false;
 			
 			toggle.isOn = value;
 			

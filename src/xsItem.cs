@@ -83,8 +83,8 @@ public class xsItem : MonoBehaviour, IPointerDownHandler, IPointerUpHandler {
 	}
 	
 	bool isItemLocked() {
-		foreach (int locked in gc.lock_items) {
-			if(locked == item_id) {
+		foreach (int id in gc.lock_items) {
+			if(id == item_id) {
 				return true;
 			}
 		}
@@ -173,9 +173,9 @@ public class xsItem : MonoBehaviour, IPointerDownHandler, IPointerUpHandler {
 			}
 			
 			// get weapon selection
-			xsWeaponSelection cache = xsWeaponCache.getWeaponSelection (curGo);
-			if (cache != null) {
-				cache.alwaysShowRange = true;
+			xsWeaponSelection selection = xsWeaponCache.getWeaponSelection (curGo);
+			if (selection != null) {
+				selection.alwaysShowRange = true;
 			}
 			
 			dragger.curGo = curGo;

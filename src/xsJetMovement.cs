@@ -58,18 +58,18 @@ public class xsJetMovement : MonoBehaviour
 	{
 		if (other.tag == Tags.JETGATE)
 		{
-			xsJetGate component = other.GetComponent<xsJetGate>();
-			if (!component.isEntry)
+			xsJetGate jetGate = other.GetComponent<xsJetGate>();
+			if (!jetGate.isEntry)
 			{
-				xsBoard xsBoard = xsBoard.getBoard();
-				if (xsBoard != null)
+				xsBoard board = xsBoard.getBoard();
+				if (board != null)
 				{
 					// Dropped from the live list before Destroy, so targeting never picks a jet
 					// that is about to vanish.
 					this.gc.listCurrentEnemies.Remove(base.gameObject);
-					xsBoard.addLives(-1);
-					xsBoard.updateBoard();
-					if (xsBoard._lives <= 0)
+					board.addLives(-1);
+					board.updateBoard();
+					if (board._lives <= 0)
 					{
 						// GameOver only starts a coroutine, so the sound and Destroy below still
 						// run on this frame.
@@ -80,7 +80,7 @@ public class xsJetMovement : MonoBehaviour
 						AudioSource.PlayClipAtPoint(this.sound_enemy_pass, Camera.main.transform.position, 0.5f);
 					}
 					this.gc.totalEnemyDie++;
-					if (this.gc.totalEnemyDie >= xsSetupLevel.GetLevel().totalEnemy && xsBoard._lives > 0)
+					if (this.gc.totalEnemyDie >= xsSetupLevel.GetLevel().totalEnemy && board._lives > 0)
 					{
 						this.gc.LevelCompleted();
 					}

@@ -12,12 +12,12 @@ public class xsLevelCompleted : MonoBehaviour {
 		// E.g. level 3 gives "Mission 3 completed" on both label and shadow.
 		int _current_level = Level.getCurrentLevel();
 		
-		string _s_temp = "Mission " + _current_level + " completed";
+		string _caption = "Mission " + _current_level + " completed";
 		if (txtLabel != null)
-			txtLabel.text = _s_temp;
+			txtLabel.text = _caption;
 			
 		if (txtShadow != null)
-			txtShadow.text = _s_temp;
+			txtShadow.text = _caption;
     }
 	
 }

@@ -22,12 +22,12 @@ public class xsLightningCache
 		}
 		// A missing component is not cached, so objects without one are searched again on every
 		// call.
-		xsLightning xsLightning = go.GetComponent<xsLightning>();
-		if (xsLightning != null)
+		xsLightning component = go.GetComponent<xsLightning>();
+		if (component != null)
 		{
-			mapLightning[go] = xsLightning;
+			mapLightning[go] = component;
 		}
-		return xsLightning;
+		return component;
 	}
 
 	public static Dictionary<GameObject, xsLightning> mapLightning = new Dictionary<GameObject, xsLightning>();

@@ -41,8 +41,8 @@ public class xsObstaclePoint : MonoBehaviour
 
                     // With materialDefault the cell gets that material. Without it the renderer is
                     // destroyed at the end of the frame and the cell is no longer drawn.
-                    MeshRenderer rendder = cellGo.GetComponent<MeshRenderer>();
-                    if (rendder != null)
+                    MeshRenderer meshRenderer = cellGo.GetComponent<MeshRenderer>();
+                    if (meshRenderer != null)
                     {
                         if (materialDefault != null)
                         {
@@ -50,7 +50,7 @@ public class xsObstaclePoint : MonoBehaviour
                         }
                         else
                         {
-                            GameObject.Destroy(rendder);
+                            GameObject.Destroy(meshRenderer);
                         }
                     }
                 }

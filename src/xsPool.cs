@@ -11,12 +11,12 @@ public class xsPool
 	{
 		// Keys are copied first so the stacks can be cleared without touching the dictionary while
 		// it is enumerated.
-		List<int> list = new List<int>(manager.Keys);
+		List<int> types = new List<int>(manager.Keys);
 		int i = 0;
-		int count = list.Count;
+		int count = types.Count;
 		while (i < count)
 		{
-			Stack<GameObject> stack = manager[list[i]];
+			Stack<GameObject> stack = manager[types[i]];
 			if (stack != null && stack.Count > 0)
 			{
 				stack.Clear();
@@ -78,13 +78,13 @@ public class xsPool
 				{
 					return null;
 				}
-				GameObject gameObject = stack.Pop();
-				if (gameObject != null)
+				GameObject go = stack.Pop();
+				if (go != null)
 				{
 					// The object is reactivated here, so callers only need to reposition and reset
 					// it.
-					gameObject.SetActive(true);
-					return gameObject;
+					go.SetActive(true);
+					return go;
 				}
 			}
 		}

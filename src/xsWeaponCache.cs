@@ -88,12 +88,12 @@ public class xsWeaponCache
 		}
 		// A missing component is not cached, so later calls on the same object repeat the
 		// GetComponent search.
-		xsWeapon xsWeapon = go.GetComponent<xsWeapon>();
-		if (xsWeapon != null)
+		xsWeapon component = go.GetComponent<xsWeapon>();
+		if (component != null)
 		{
-			mapWeapon[go] = xsWeapon;
+			mapWeapon[go] = component;
 		}
-		return xsWeapon;
+		return component;
 	}
 
 	public static xsWeaponController getWeaponController(GameObject go)
@@ -102,12 +102,12 @@ public class xsWeaponCache
 		{
 			return mapWeaponController[go];
 		}
-		xsWeaponController xsWeaponController = go.GetComponent<xsWeaponController>();
-		if (xsWeaponController != null)
+		xsWeaponController component = go.GetComponent<xsWeaponController>();
+		if (component != null)
 		{
-			mapWeaponController[go] = xsWeaponController;
+			mapWeaponController[go] = component;
 		}
-		return xsWeaponController;
+		return component;
 	}
 
 	public static xsWeaponSelection getWeaponSelection(GameObject go)
@@ -116,12 +116,12 @@ public class xsWeaponCache
 		{
 			return mapWeaponSelection[go];
 		}
-		xsWeaponSelection xsWeaponSelection = go.GetComponent<xsWeaponSelection>();
-		if (xsWeaponSelection != null)
+		xsWeaponSelection component = go.GetComponent<xsWeaponSelection>();
+		if (component != null)
 		{
-			mapWeaponSelection[go] = xsWeaponSelection;
+			mapWeaponSelection[go] = component;
 		}
-		return xsWeaponSelection;
+		return component;
 	}
 
 	public static xsWeaponRangeController getWeaponRangeController(GameObject go)
@@ -130,12 +130,12 @@ public class xsWeaponCache
 		{
 			return mapWeaponRange[go];
 		}
-		xsWeaponRangeController xsWeaponRangeController = go.GetComponent<xsWeaponRangeController>();
-		if (xsWeaponRangeController != null)
+		xsWeaponRangeController component = go.GetComponent<xsWeaponRangeController>();
+		if (component != null)
 		{
-			mapWeaponRange[go] = xsWeaponRangeController;
+			mapWeaponRange[go] = component;
 		}
-		return xsWeaponRangeController;
+		return component;
 	}
 
 	public static xsMissile getMissile(GameObject go)
@@ -144,12 +144,12 @@ public class xsWeaponCache
 		{
 			return mapMissile[go];
 		}
-		xsMissile xsMissile = go.GetComponent<xsMissile>();
-		if (xsMissile != null)
+		xsMissile component = go.GetComponent<xsMissile>();
+		if (component != null)
 		{
-			mapMissile[go] = xsMissile;
+			mapMissile[go] = component;
 		}
-		return xsMissile;
+		return component;
 	}
 
 	public static xsMissleExplosionController getMissileExpController(GameObject go)
@@ -158,12 +158,12 @@ public class xsWeaponCache
 		{
 			return mapMissileExpController[go];
 		}
-		xsMissleExplosionController xsMissleExplosionController = go.GetComponent<xsMissleExplosionController>();
-		if (xsMissleExplosionController != null)
+		xsMissleExplosionController component = go.GetComponent<xsMissleExplosionController>();
+		if (component != null)
 		{
-			mapMissileExpController[go] = xsMissleExplosionController;
+			mapMissileExpController[go] = component;
 		}
-		return xsMissleExplosionController;
+		return component;
 	}
 
 	public static xsThunderBulletChild getThunderBulletChild(GameObject go)
@@ -172,12 +172,12 @@ public class xsWeaponCache
 		{
 			return mapThunderBulletChild[go];
 		}
-		xsThunderBulletChild xsThunderBulletChild = go.GetComponent<xsThunderBulletChild>();
-		if (xsThunderBulletChild != null)
+		xsThunderBulletChild component = go.GetComponent<xsThunderBulletChild>();
+		if (component != null)
 		{
-			mapThunderBulletChild[go] = xsThunderBulletChild;
+			mapThunderBulletChild[go] = component;
 		}
-		return xsThunderBulletChild;
+		return component;
 	}
 
 	public static ParticleSystem getParticleSystem(GameObject go)
@@ -200,12 +200,12 @@ public class xsWeaponCache
 		{
 			return mapThunderBulletExpController[go];
 		}
-		xsThunderBulletExplosionController xsThunderBulletExplosionController = go.GetComponent<xsThunderBulletExplosionController>();
-		if (xsThunderBulletExplosionController != null)
+		xsThunderBulletExplosionController component = go.GetComponent<xsThunderBulletExplosionController>();
+		if (component != null)
 		{
-			mapThunderBulletExpController[go] = xsThunderBulletExplosionController;
+			mapThunderBulletExpController[go] = component;
 		}
-		return xsThunderBulletExplosionController;
+		return component;
 	}
 
 	public static xsWeaponCreatorSystem getWeaponCreator(GameObject go)
@@ -214,12 +214,12 @@ public class xsWeaponCache
 		{
 			return mapWeaponCreator[go];
 		}
-		xsWeaponCreatorSystem xsWeaponCreatorSystem = go.GetComponent<xsWeaponCreatorSystem>();
-		if (xsWeaponCreatorSystem != null)
+		xsWeaponCreatorSystem component = go.GetComponent<xsWeaponCreatorSystem>();
+		if (component != null)
 		{
-			mapWeaponCreator[go] = xsWeaponCreatorSystem;
+			mapWeaponCreator[go] = component;
 		}
-		return xsWeaponCreatorSystem;
+		return component;
 	}
 
 	public static xsWeaponDestroySystem getWeaponDestroy(GameObject go)
@@ -228,12 +228,12 @@ public class xsWeaponCache
 		{
 			return mapWeaponDestroy[go];
 		}
-		xsWeaponDestroySystem xsWeaponDestroySystem = go.GetComponent<xsWeaponDestroySystem>();
-		if (xsWeaponDestroySystem != null)
+		xsWeaponDestroySystem component = go.GetComponent<xsWeaponDestroySystem>();
+		if (component != null)
 		{
-			mapWeaponDestroy[go] = xsWeaponDestroySystem;
+			mapWeaponDestroy[go] = component;
 		}
-		return xsWeaponDestroySystem;
+		return component;
 	}
 
 	/// <summary>
