@@ -48,7 +48,7 @@ public class xsCashFloat : MonoBehaviour {
 			}
 		
 		    if (xsCashFloat.prefab != null){
-		    	_cash = (GameObject)Instantiate(xsCashFloat.prefab, pos, Quaternion.identity);
+		    	_cash = Instantiate(xsCashFloat.prefab, pos, Quaternion.identity);
 		    }
 		}
 

@@ -51,7 +51,7 @@ public class xsEnemyController : MonoBehaviour {
 				_pos.x += Random.Range(-offset, offset);
 				_pos.z += Random.Range(-offset, offset);
 
-				GameObject child = (GameObject)Instantiate(child_enemies[i], _pos, Quaternion.identity);
+				GameObject child = Instantiate(child_enemies[i], _pos, Quaternion.identity);
 
 				// Only tagged enemies inherit the parent's gates and start seeking; other spawns
 				// just stay where placed.

@@ -124,7 +124,7 @@ public class xsEnemyMovement : MonoBehaviour {
 		    if (_level != null){
 		    	GameObject _go_particle = _level.GetEnemyEndParicle();
 		    	if (_go_particle != null){
-		    		_particle = (GameObject)Instantiate(_go_particle, _pos, Quaternion.identity);
+		    		_particle = Instantiate(_go_particle, _pos, Quaternion.identity);
 		    	}
 		    }
 		}

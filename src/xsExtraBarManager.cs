@@ -71,7 +71,7 @@ public class xsExtraBarManager : MonoBehaviour {
 		if (s_cache == null) {
 			GameObject manager = GameObject.FindGameObjectWithTag (Tags.EXTRABAR);
 			if (manager != null) {
-				s_cache = (xsExtraBarManager)manager.GetComponent<xsExtraBarManager> ();
+				s_cache = manager.GetComponent<xsExtraBarManager> ();
 			}
 		}
 		return s_cache;

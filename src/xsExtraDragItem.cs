@@ -58,7 +58,7 @@ public class xsExtraDragItem : MonoBehaviour, IPointerDownHandler, IPointerUpHan
 		if (dragger.curGo == null && item_prefabs != null) {
 			Vector3 mousepos = Input.mousePosition;
 			if (curGo == null) {
-				curGo = (GameObject) Instantiate (item_prefabs, mousepos, item_prefabs.transform.rotation);	
+				curGo = Instantiate (item_prefabs, mousepos, item_prefabs.transform.rotation);	
 			}
 			if (curGo == null) {
 				return;

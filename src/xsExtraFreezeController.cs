@@ -57,7 +57,7 @@ public class xsExtraFreezeController : MonoBehaviour {
 						}
 						Vector3 pos = enemy.transform.position;
 						pos.y -= 0.6f;
-						GameObject go = (GameObject) Instantiate (enemy_effect, pos, enemy_effect.transform.rotation);
+						GameObject go = Instantiate (enemy_effect, pos, enemy_effect.transform.rotation);
 						if (go != null) {
 							go.transform.parent = enemy.transform;
 

@@ -64,7 +64,7 @@ public class xsExtraJetSupportController : MonoBehaviour {
 			GameObject jet_gate = getRandomJetGate ();
 			xsJetGate jg = jet_gate.GetComponent<xsJetGate> ();
 			Vector3 pos_jet_base = jg.listBase [Random.Range (0, jg.listBase.Count)].position;
-			GameObject jet = (GameObject)Instantiate (jet_prefab, pos_jet_base, Quaternion.identity);
+			GameObject jet = Instantiate (jet_prefab, pos_jet_base, Quaternion.identity);
 			xsWeaponJetMovement move = jet.GetComponent<xsWeaponJetMovement> ();
 			move.setDirection (jg.direction);
 			move.activated = true;

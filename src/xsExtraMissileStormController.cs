@@ -111,7 +111,7 @@ public class xsExtraMissileStormController : MonoBehaviour {
         }
         script.targets = targets;
         script.weapon = weapon;
-        script.fire_random = jets.Count == 0 ? true : false;
+        script.fire_random = jets.Count == 0;
         script.fire_all_enemies = true;
         script.fire_action = true;
         script.noCache = true;

@@ -64,7 +64,7 @@ public class xsExtraSlowDownController : MonoBehaviour {
             Vector3 pos = obj.transform.position;
             // Effect sits 0.6 units below the enemy and is parented to it so it follows movement.
             pos.y = pos.y - 0.6f;
-            GameObject go = Instantiate(enemy_effect, pos, enemy_effect.transform.rotation) as GameObject;
+            GameObject go = Instantiate(enemy_effect, pos, enemy_effect.transform.rotation);
             if (go != null) {
               go.transform.parent = obj.transform;
               xsEnemySlowdownEffect script = go.GetComponent<xsEnemySlowdownEffect>();

@@ -64,7 +64,7 @@ public class xsExtraSpeedUpController : MonoBehaviour {
             }
             Vector3 pos = obj.transform.position;
             pos.y = pos.y - 0.6f;
-            GameObject go = Instantiate(effect, pos, effect.transform.rotation) as GameObject;
+            GameObject go = Instantiate(effect, pos, effect.transform.rotation);
             if (go != null) {
               go.transform.parent = obj.transform;
               xsWeaponSpeedUpEffect script = go.GetComponent<xsWeaponSpeedUpEffect>();

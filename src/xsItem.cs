@@ -152,7 +152,7 @@ public class xsItem : MonoBehaviour, IPointerDownHandler, IPointerUpHandler {
 			// The preview object is created once per item and reused on later drags, being hidden
 			// on release instead of destroyed.
 			if (curGo == null) {
-				curGo = GameObject.Instantiate(item_prefabs, position, item_prefabs.transform.rotation) as GameObject;
+				curGo = GameObject.Instantiate(item_prefabs, position, item_prefabs.transform.rotation);
 			}
 			
 			if(curGo == null) {

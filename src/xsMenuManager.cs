@@ -28,7 +28,7 @@ public class xsMenuManager : MonoBehaviour {
         if (inst != null && inst.pref_main_menu != null) {
             // The spawn position only matters until showUI reparents the object with local values
             // kept.
-            GameObject go = (GameObject)Instantiate(inst.pref_main_menu, Vector3.zero, Quaternion.identity);
+            GameObject go = Instantiate(inst.pref_main_menu, Vector3.zero, Quaternion.identity);
             if(go != null) {
                 showUI(go);
             }            
@@ -38,7 +38,7 @@ public class xsMenuManager : MonoBehaviour {
     public static void showMenu() {
         xsMenuManager inst = getMenuManager();
         if(inst != null && inst.pref_menu != null) {
-            GameObject go = (GameObject)Instantiate(inst.pref_menu, Vector3.zero, Quaternion.identity);
+            GameObject go = Instantiate(inst.pref_menu, Vector3.zero, Quaternion.identity);
             if(go != null) {
                 showUI(go);
             }
@@ -48,7 +48,7 @@ public class xsMenuManager : MonoBehaviour {
     public static void showOptions() {
         xsMenuManager inst = getMenuManager();
         if(inst != null && inst.pref_options != null) {
-            GameObject go = (GameObject)Instantiate(inst.pref_options, Vector3.zero, Quaternion.identity);
+            GameObject go = Instantiate(inst.pref_options, Vector3.zero, Quaternion.identity);
             if(go != null) {
                 showUI(go);
             }
@@ -58,7 +58,7 @@ public class xsMenuManager : MonoBehaviour {
     public static void showHelp() {
         xsMenuManager inst = getMenuManager();
         if(inst != null && inst.pref_help != null) {
-            GameObject go = (GameObject)Instantiate(inst.pref_help, Vector3.zero, Quaternion.identity);
+            GameObject go = Instantiate(inst.pref_help, Vector3.zero, Quaternion.identity);
             if(go != null) {
                 showUI(go);
             }
@@ -69,7 +69,7 @@ public class xsMenuManager : MonoBehaviour {
         xsMenuManager inst = getMenuManager();
         if (inst != null && inst.pref_exitDialog != null)
         {
-            GameObject go = (GameObject)Instantiate(inst.pref_exitDialog, Vector3.zero, Quaternion.identity);
+            GameObject go = Instantiate(inst.pref_exitDialog, Vector3.zero, Quaternion.identity);
             if (go != null)
             {
                 showUI(go);
@@ -80,7 +80,7 @@ public class xsMenuManager : MonoBehaviour {
     public static void showLoading() {
         xsMenuManager inst = getMenuManager();
         if(inst != null && inst.pref_loading != null) {
-            GameObject go = (GameObject)Instantiate(inst.pref_loading, Vector3.zero, Quaternion.identity);
+            GameObject go = Instantiate(inst.pref_loading, Vector3.zero, Quaternion.identity);
             if(go != null) {
                 showUI(go);
             }

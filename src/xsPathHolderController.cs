@@ -23,7 +23,7 @@ public class xsPathHolderController : MonoBehaviour {
 	IEnumerator initDragons() {
 		for (int i = 1; i <= numberOfDragon; i++) {
 			if (preDragon != null) {
-				GameObject go = (GameObject) Instantiate (preDragon, transform.position, Quaternion.identity);
+				GameObject go = Instantiate (preDragon, transform.position, Quaternion.identity);
 				if (go != null) {
 					go.transform.parent = this.transform;	
 				}

@@ -104,7 +104,7 @@ public class xsSAMMovement : MonoBehaviour
             GameObject bullet = xsPool.get(xsPool.TYPE_WEAPON_SAM_BULLET);
             if (bullet == null)
             {
-                bullet = (GameObject)Instantiate(missile, end, station.rotation);
+                bullet = Instantiate(missile, end, station.rotation);
             }
 
             if (bullet != null)

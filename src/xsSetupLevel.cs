@@ -51,7 +51,7 @@ public class xsSetupLevel : MonoBehaviour
             for (int i = 0; i < enemies_go.Length; i++)
             {
                 if (enemies_go[i] == null) continue;
-                GameObject go = (GameObject)Instantiate(enemies_go[i], pos, Quaternion.identity);
+                GameObject go = Instantiate(enemies_go[i], pos, Quaternion.identity);
                 if (go != null)
                 {
                     Destroy(go);

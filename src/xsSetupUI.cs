@@ -53,7 +53,7 @@ public class xsSetupUI : MonoBehaviour
                 float z = -(NUMBER_OF_CELLS / 2f) * CELL_HEIGHT + i * CELL_HEIGHT;
 
                 Vector3 pos = new Vector3(x, 0, z);
-                GameObject go = (GameObject)Instantiate(cell, pos, cell.transform.rotation);
+                GameObject go = Instantiate(cell, pos, cell.transform.rotation);
                 go.transform.parent = groupCells;
                 /* add data to model Cell */
                 xsCell data = xsCellCache.getCellFromGo(go);
@@ -64,7 +64,7 @@ public class xsSetupUI : MonoBehaviour
                 listCells[i][j] = go;
             }
         }
-        GameObject emptyGo = (GameObject)Instantiate(empty, transform.position, Quaternion.identity);
+        GameObject emptyGo = Instantiate(empty, transform.position, Quaternion.identity);
         emptyGo.transform.parent = transform;
         /* vo hieu cac o ben ngoai */
         for (int row = 0; row < NUMBER_OF_CELLS; row++)
@@ -105,7 +105,7 @@ public class xsSetupUI : MonoBehaviour
             xsGate gate = xsGateCache.getGateFromGo(gates[i]);
             if (gate != null && gate.isEntry && prefab_pathfinder != null)
             {
-                GameObject go = (GameObject)Instantiate(prefab_pathfinder, gate.gameObject.transform.position, Quaternion.identity);
+                GameObject go = Instantiate(prefab_pathfinder, gate.gameObject.transform.position, Quaternion.identity);
                 if (go != null)
                 {
                     xsPathFinderMovement pf = go.GetComponent<xsPathFinderMovement>();
@@ -228,7 +228,7 @@ public class xsSetupUI : MonoBehaviour
                     euler.y = angle;
                     rotation.eulerAngles = euler;
                     
-                    GameObject new_go = (GameObject)GameObject.Instantiate(gateArrow, pos, rotation);
+                    GameObject new_go = GameObject.Instantiate(gateArrow, pos, rotation);
                     new_go.transform.parent = gate.transform;
                 }                
             }            

@@ -102,7 +102,7 @@ public class xsThunderBullet : MonoBehaviour
                 GameObject bullet = xsPool.get(xsPool.TYPE_WEAPON_THUNDER_BULLET_CHILD);
                 if (bullet == null)
                 {
-                    bullet = (GameObject)Instantiate(childBullet, transform.position, transform.rotation);
+                    bullet = Instantiate(childBullet, transform.position, transform.rotation);
                 }
 
                 if (bullet != null)

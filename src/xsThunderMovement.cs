@@ -64,7 +64,7 @@ public class xsThunderMovement : MonoBehaviour
         }
         else
         {
-            bul = (GameObject)Instantiate(bullet, end, station.rotation);
+            bul = Instantiate(bullet, end, station.rotation);
         }
         // The bullet prefab needs an xsThunderBullet component, or the lines below fail.
         xsThunderBullet bulletCtrl = bul.GetComponent<xsThunderBullet>();

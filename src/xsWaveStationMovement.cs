@@ -78,7 +78,7 @@ public class xsWaveStationMovement : MonoBehaviour
 						objEffect = Instantiate (	
 							enemyWaveEffect,
 							en_point,
-							enemyWaveEffect.transform.rotation) as GameObject;
+							enemyWaveEffect.transform.rotation);
 						EnemyEffectCount++;
 					}
 					if (objEffect != null) {
@@ -108,7 +108,7 @@ public class xsWaveStationMovement : MonoBehaviour
 
 					GameObject objLightning = xsPool.get (xsPool.TYPE_WEAPON_LIGHTING);
 					if (objLightning == null) {
-						objLightning = Instantiate (lighting, Vector3.zero, lighting.transform.rotation) as GameObject;
+						objLightning = Instantiate (lighting, Vector3.zero, lighting.transform.rotation);
 					}
 					if (objLightning != null)
 						objLightning.transform.position = Vector3.zero;

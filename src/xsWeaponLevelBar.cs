@@ -26,7 +26,7 @@ public class xsWeaponLevelBar : MonoBehaviour
 				Vector3 v = this.transform.position;
 				v.x += star_size * i;
 
-				GameObject obj = Instantiate (prf_star, v, this.transform.rotation) as GameObject;
+				GameObject obj = Instantiate (prf_star, v, this.transform.rotation);
 				obj.transform.parent = this.gameObject.transform;
 				list.Add (obj);
 			}

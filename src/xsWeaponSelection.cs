@@ -44,7 +44,7 @@ public class xsWeaponSelection : MonoBehaviour
 			if (prf_range != null) {
 				Vector3 v = this.transform.position;
 				v.y += 2f;
-				range = Instantiate (prf_range, v, prf_range.transform.rotation) as GameObject;
+				range = Instantiate (prf_range, v, prf_range.transform.rotation);
 				range.transform.parent = this.transform;
 			}
 		}
@@ -61,7 +61,7 @@ public class xsWeaponSelection : MonoBehaviour
 			if (prf_motion != null) {
 				Vector3 v = this.transform.position;
 				v.y += 1.1f;
-				motion = Instantiate (prf_motion, v, prf_motion.transform.rotation) as GameObject;
+				motion = Instantiate (prf_motion, v, prf_motion.transform.rotation);
 				motion.transform.parent = this.transform;
 				motion.SetActive (false);
 			}

@@ -69,7 +69,7 @@ public class xsWeaponUpgradeBar : MonoBehaviour
 					Vector3 v = this.transform.position;
 					v.x += item_size * i;
 
-					GameObject obj = Instantiate (prf_item, v, this.transform.rotation) as GameObject;
+					GameObject obj = Instantiate (prf_item, v, this.transform.rotation);
 					obj.transform.parent = this.gameObject.transform;
 					list.Add (obj);
 				}
