@@ -28,7 +28,7 @@ public class xsBtnStart : MonoBehaviour
 	public void refresh()
 	{
 		// gc is not checked here, so refresh throws when no controller exists.
-		base.GetComponent<Image>().sprite = ((!this.gc.isPause()) ? this.image_pause : this.image_start);
+		base.GetComponent<Image>().sprite = (this.gc.isPause() ? this.image_start : this.image_pause);
 	}
 
 	private xsGameController gc;

@@ -49,7 +49,7 @@ public class xsCell : MonoBehaviour
 	{
 		// A null material clears the special flag and puts back the default look.
 		this.specialCell = (material != null);
-		this.specialMaterial = ((!(material != null)) ? getMatDefault() : material);
+		this.specialMaterial = ((material != null) ? material : getMatDefault());
 		if (this.render == null)
 		{
 			this.render = base.GetComponent<Renderer>();
@@ -70,7 +70,7 @@ public class xsCell : MonoBehaviour
 		}
 		if (this.render != null)
 		{
-			this.render.material = ((!b) ? getMatDefault() : getMatHighligh());
+			this.render.material = (b ? getMatHighligh() : getMatDefault());
 			this.validateColor(false);
 		}
 	}
@@ -83,7 +83,7 @@ public class xsCell : MonoBehaviour
 		}
 		if (this.render != null)
 		{
-			this.render.material = ((!b) ? getMatDefault() : getMatError());
+			this.render.material = (b ? getMatError() : getMatDefault());
 			this.validateColor(false);
 		}
 	}
@@ -96,7 +96,7 @@ public class xsCell : MonoBehaviour
 		}
 		if (this.render != null)
 		{
-			this.render.material = ((!b) ? getMatDefault() : getMatEmpty());
+			this.render.material = (b ? getMatEmpty() : getMatDefault());
 			this.validateColor(false);
 		}
 	}
@@ -140,7 +140,7 @@ public class xsCell : MonoBehaviour
 	{
 		// b=false puts the cell back on the CELL layer and passes reset=true, so the default
 		// material returns.
-		base.gameObject.layer = LayerMask.NameToLayer((!b) ? Layers.CELL : Layers.OBSTACLES);
+		base.gameObject.layer = LayerMask.NameToLayer(b ? Layers.OBSTACLES : Layers.CELL);
 		if (checkValidateColor)
 		{
 			this.validateColor(!b);

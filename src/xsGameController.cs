@@ -665,7 +665,7 @@ public class xsGameController : MonoBehaviour
 	public void setPause(bool b)
 	{
 		this.pause = b;
-		Time.timeScale = ((!b) ? xsBtnGameSpeed.getCurrentGameSpeed() : 0f);
+		Time.timeScale = (b ? 0f : xsBtnGameSpeed.getCurrentGameSpeed());
 	}
 
 	public bool isPause()
