@@ -59,8 +59,7 @@ public class xsBtnSendNextWave : MonoBehaviour
 		// The counter tracks overlapping waves. The wave timer restarts only when none are still
 		// spawning.
 		gc.waveProcessingCount++;
-		int currentWave = board.CurrentWave;
-		board.CurrentWave = currentWave + 1;
+		board.CurrentWave++;
 		// addCash(0) on the first wave only refreshes the cash display.
 		if (board.CurrentWave == 1)
 		{

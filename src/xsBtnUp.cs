@@ -59,10 +59,8 @@ public class xsBtnUp : MonoBehaviour
 
 		// Checks run before any state changes, so a rejected click leaves cash and isUpgrading
 		// untouched.
-		bool _can_upgrade = canUpgrade();
-
 		// can't upgrade -> do nothing
-		if (!_can_upgrade)
+		if (!canUpgrade())
 			return;
 
 		if (weapon != null){

@@ -254,8 +254,7 @@ public class xsCameraController : MonoBehaviour {
       // An axis whose move would leave the start area keeps its old value, while the other axis
       // can still move.
       if (dlt.x < lt.x || drb.x > rb.x) {
-        Vector3 pos = this.cam.transform.position;
-        camPos.x = pos.x;
+        camPos.x = this.cam.transform.position.x;
       }
       if (dlt.z > lt.z || drb.z < rb.z) {
         camPos.z = this.cam.transform.position.z;

@@ -78,9 +78,8 @@ public class xsFireStationMovement : MonoBehaviour {
             // Resizing only when the range differs avoids rewriting the particle module on every
             // frame.
             if (startSpeed.constant != weapon.Range) {
-				var main1 = ray.main;
-				main1.startSpeed = weapon.Range;
-				main1.startSize = ray_startSize;
+				main.startSpeed = weapon.Range;
+				main.startSize = ray_startSize;
 
 			}
 

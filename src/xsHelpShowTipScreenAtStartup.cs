@@ -16,9 +16,7 @@ public class xsHelpShowTipScreenAtStartup : MonoBehaviour {
 				saved = "N";
 			}
 			
-			bool value = "N".Equals(saved) ? true : false;
-			
-			toggle.isOn = value;
+			toggle.isOn = "N".Equals(saved);
 			
 		}
 	}

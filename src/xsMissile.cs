@@ -105,8 +105,7 @@ public class xsMissile : MonoBehaviour
                 index_random = UnityEngine.Random.Range(0, targets.Count);
                 continue;
             }
-            GameObject target = targets[index_random];
-            return target;
+            return targets[index_random];
         }
         
         // With fire_all_enemies, an emptied list is refilled from every current enemy and the

@@ -55,8 +55,7 @@ public class xsPathFinding
                     if (!stepped.Contains(hash))
                     {
                         stepped.Add(hash);
-                        PathStep tmp = new PathStep(i, j - 1, cur);
-                        next_step.AddLast(tmp);
+                        next_step.AddLast(new PathStep(i, j - 1, cur));
                     }
                 }
                 if (j < size - 1 && matrix[i][j + 1] != 0)
@@ -65,8 +64,7 @@ public class xsPathFinding
                     if (!stepped.Contains(hash))
                     {
                         stepped.Add(hash);
-                        PathStep tmp = new PathStep(i, j + 1, cur);
-                        next_step.AddLast(tmp);
+                        next_step.AddLast(new PathStep(i, j + 1, cur));
                     }
                 }
                 if (i > 0 && matrix[i - 1][j] != 0)
@@ -75,8 +73,7 @@ public class xsPathFinding
                     if (!stepped.Contains(hash))
                     {
                         stepped.Add(hash);
-                        PathStep tmp = new PathStep(i - 1, j, cur);
-                        next_step.AddLast(tmp);
+                        next_step.AddLast(new PathStep(i - 1, j, cur));
                     }
                 }
                 if (i < size - 1 && matrix[i + 1][j] != 0)
@@ -85,8 +82,7 @@ public class xsPathFinding
                     if (!stepped.Contains(hash))
                     {
                         stepped.Add(hash);
-                        PathStep tmp = new PathStep(i + 1, j, cur);
-                        next_step.AddLast(tmp);
+                        next_step.AddLast(new PathStep(i + 1, j, cur));
                     }
                 }
             }

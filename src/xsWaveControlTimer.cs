@@ -36,8 +36,7 @@ public class xsWaveControlTimer : MonoBehaviour
         // Remaining seconds are truncated toward zero, e.g. a 10 s gap after 9.3 s gives 0, so the
         // wave starts once under one second remains.
         int time_display = (int)(level.GetTimeBetweenWave(board.CurrentWave) - time_count);
-        String txt = time_display <= 0 ? string.Empty : Convert.ToString(time_display);
-        txtTimer.text = txt;
+        txtTimer.text = time_display <= 0 ? string.Empty : Convert.ToString(time_display);
         if (time_display <= 0)
         {
             // Disabled at once so the wave is launched only once per countdown.

@@ -81,9 +81,6 @@ public class xsWeaponInfoPanel : MonoBehaviour
             }
         }
 
-        Color c = Color.white;
-        c.a = 0;
-
         txtDamage.text = damage;
         txtDamageUp.text = damageUp;
         // Each arrow icon shows only when its next-level value exists.
