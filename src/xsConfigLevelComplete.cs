@@ -9,7 +9,7 @@ public class xsConfigLevelComplete : MonoBehaviour
 		fields = new List<Toggle>();
 		// Seven toggles, cbPassM01..cbPassM07. Toggle i is on when at least i levels are passed.
 		int passedLevel = Level.getPassedLevel();
-		for (int i = 1; i <= 7; i++)
+		for (int i = 1; i <= Level.getMaxLevel(); i++)
 		{
 			Toggle toggle = base.transform.Find("cbPassM0" + i).GetComponent<Toggle>();
 			toggle.isOn = (passedLevel >= i);

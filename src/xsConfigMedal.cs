@@ -12,7 +12,7 @@ public class xsConfigMedal : MonoBehaviour
 	{
 		fields = new List<InputField>();
 		int passedLevel = Level.getPassedLevel();
-		for (int i = 1; i <= 7; i++)
+		for (int i = 1; i <= Level.getMaxLevel(); i++)
 		{
 			InputField field = base.transform.Find("ipStarM0" + i).GetComponent<InputField>();
 			// Levels that are not yet passed show 0 medals.

@@ -52,8 +52,8 @@ public class xsGameController : MonoBehaviour
 
 	private void Start()
 	{
-		// -1 keeps the screen from dimming during play.
-		Screen.sleepTimeout = -1;
+		// Keeps the screen from dimming during play.
+		Screen.sleepTimeout = SleepTimeout.NeverSleep;
 		this.ui = xsSetupUI.GetUI();
 		Level.addTimesPlayed();
 		xsWaveStationMovement.EnemyEffectCount = 0;
