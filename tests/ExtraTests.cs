@@ -2,7 +2,7 @@ using System.Linq;
 using Xunit;
 using static TowerTests;
 
-/// <summary>Issue 7: the extras of mission 1, tapped with the waves started, through the player's mission scene.</summary>
+/// <summary>The extras of mission 1, tapped with the waves started, through the player's mission scene.</summary>
 public class ExtraTests
 {
 	const string Waves = "click StartWave\n";

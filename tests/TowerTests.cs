@@ -6,7 +6,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Issue 6: each tower placed from the inventory in mission 1, the waves started, and what the player prints.
+/// Each tower placed from the inventory in mission 1, the waves started, and what the player prints.
 /// A tower at cell [25,18] (x -30, z -2) has every point of the entry gate in its range but the flame's.
 /// </summary>
 public class TowerTests
