@@ -30,7 +30,7 @@ public class xsBtnClickFaderEffect : MonoBehaviour
 		}
 		else
 		{
-			base.enabled = false;
+			enabled = false;
 		}
 	}
 
@@ -38,7 +38,7 @@ public class xsBtnClickFaderEffect : MonoBehaviour
 	{
 		alpha = 0.5f;
 		// Re-enabling restarts the fade even if an earlier one is still running.
-		base.enabled = true;
+		enabled = true;
 	}
 
 	private float alpha;

@@ -6,7 +6,7 @@ public class xsBtnExit : MonoBehaviour
 	private void Start()
 	{
 		// The listener is registered at Start, so the button needs no inspector OnClick entry.
-		base.GetComponent<Button>().onClick.AddListener(delegate()
+		GetComponent<Button>().onClick.AddListener(delegate()
 		{
 			this.action();
 		});

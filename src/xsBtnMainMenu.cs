@@ -6,7 +6,7 @@ public class xsBtnMainMenu : MonoBehaviour
 {
 	private void Start()
 	{
-		base.GetComponent<Button>().onClick.AddListener(delegate()
+		GetComponent<Button>().onClick.AddListener(delegate()
 		{
 			this.showMenu();
 		});

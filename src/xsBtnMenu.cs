@@ -7,7 +7,7 @@ public class xsBtnMenu : MonoBehaviour
 	private void Start()
 	{
 		this.gc = xsGameController.GetController();
-		base.GetComponent<Button>().onClick.AddListener(delegate()
+		GetComponent<Button>().onClick.AddListener(delegate()
 		{
 			this.showMenu();
 		});

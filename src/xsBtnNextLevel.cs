@@ -10,13 +10,13 @@ public class xsBtnNextLevel : MonoBehaviour
 		// disabled.
 		if (Level.getCurrentLevel() + 1 <= Level.getMaxLevel())
 		{
-			base.GetComponent<Button>().onClick.AddListener(delegate()
+			GetComponent<Button>().onClick.AddListener(delegate()
 			{
 				this.NextLevel();
 			});
 			return;
 		}
-		base.GetComponent<Button>().enabled = false;
+		GetComponent<Button>().enabled = false;
 	}
 
 	private void NextLevel()

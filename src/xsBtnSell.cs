@@ -8,7 +8,7 @@ public class xsBtnSell : MonoBehaviour
 	{
 		this.gc = xsGameController.GetController();
 		this.board = xsBoard.getBoard();
-		base.GetComponent<Button>().onClick.AddListener(delegate()
+		GetComponent<Button>().onClick.AddListener(delegate()
 		{
 			this.Sell();
 		});

@@ -12,7 +12,7 @@ public class xsBtnSendNextWave : MonoBehaviour
 		this.board = xsBoard.getBoard();
 		this.board.updateWave();
 		// The button hides itself at start; other code must activate it.
-		base.gameObject.SetActive(false);
+		gameObject.SetActive(false);
 	}
 
 	public void action()
@@ -30,7 +30,7 @@ public class xsBtnSendNextWave : MonoBehaviour
 		{
 			AudioSource.PlayClipAtPoint(this.sound_action, Camera.main.transform.position, 0.5f);
 		}
-		base.StartCoroutine(xsBtnSendNextWave.startWave());
+		StartCoroutine(xsBtnSendNextWave.startWave());
 	}
 
 	/// <summary>

@@ -7,7 +7,7 @@ public class xsBtnStart : MonoBehaviour
 	{
 		this.gc = xsGameController.GetController();
 		this.refresh();
-		base.GetComponent<Button>().onClick.AddListener(delegate()
+		GetComponent<Button>().onClick.AddListener(delegate()
 		{
 			this.action();
 		});
@@ -28,7 +28,7 @@ public class xsBtnStart : MonoBehaviour
 	public void refresh()
 	{
 		// gc is not checked here, so refresh throws when no controller exists.
-		base.GetComponent<Image>().sprite = (this.gc.isPause() ? this.image_start : this.image_pause);
+		GetComponent<Image>().sprite = (this.gc.isPause() ? this.image_start : this.image_pause);
 	}
 
 	private xsGameController gc;

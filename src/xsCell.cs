@@ -36,7 +36,7 @@ public class xsCell : MonoBehaviour
 	{
 		if (this.render == null)
 		{
-			this.render = base.GetComponent<Renderer>();
+			this.render = GetComponent<Renderer>();
 		}
 		// Special cells keep the material from setSpecialCell, so Start must not overwrite it.
 		if (this.render != null && !this.specialCell)
@@ -52,7 +52,7 @@ public class xsCell : MonoBehaviour
 		this.specialMaterial = ((material != null) ? material : getMatDefault());
 		if (this.render == null)
 		{
-			this.render = base.GetComponent<Renderer>();
+			this.render = GetComponent<Renderer>();
 		}
 		if (this.render != null)
 		{
@@ -104,7 +104,7 @@ public class xsCell : MonoBehaviour
 	public bool IsEmpty()
 	{
 		// An obstacle-layer cell counts as occupied even with no object on it.
-		return this.objectOn == null && base.gameObject.layer == LayerMask.NameToLayer(Layers.CELL);
+		return this.objectOn == null && gameObject.layer == LayerMask.NameToLayer(Layers.CELL);
 	}
 
 	public void setObjectOn(GameObject obj)
@@ -140,7 +140,7 @@ public class xsCell : MonoBehaviour
 	{
 		// b=false puts the cell back on the CELL layer and passes reset=true, so the default
 		// material returns.
-		base.gameObject.layer = LayerMask.NameToLayer(b ? Layers.OBSTACLES : Layers.CELL);
+		gameObject.layer = LayerMask.NameToLayer(b ? Layers.OBSTACLES : Layers.CELL);
 		if (checkValidateColor)
 		{
 			this.validateColor(!b);

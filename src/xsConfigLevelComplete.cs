@@ -11,7 +11,7 @@ public class xsConfigLevelComplete : MonoBehaviour
 		int passedLevel = Level.getPassedLevel();
 		for (int i = 1; i <= Level.getMaxLevel(); i++)
 		{
-			Toggle toggle = base.transform.Find("cbPassM0" + i).GetComponent<Toggle>();
+			Toggle toggle = transform.Find("cbPassM0" + i).GetComponent<Toggle>();
 			toggle.isOn = (passedLevel >= i);
 			fields.Add(toggle);
 		}

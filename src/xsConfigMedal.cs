@@ -14,7 +14,7 @@ public class xsConfigMedal : MonoBehaviour
 		int passedLevel = Level.getPassedLevel();
 		for (int i = 1; i <= Level.getMaxLevel(); i++)
 		{
-			InputField field = base.transform.Find("ipStarM0" + i).GetComponent<InputField>();
+			InputField field = transform.Find("ipStarM0" + i).GetComponent<InputField>();
 			// Levels that are not yet passed show 0 medals.
 			field.text = ((passedLevel >= i) ? xsMedalBar.getNumberOfMedal(Level.getLivesHigh(i)) : 0) + string.Empty;
 			fields.Add(field);

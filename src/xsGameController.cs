@@ -499,7 +499,7 @@ public class xsGameController : MonoBehaviour
 
 	public void GameOver()
 	{
-		base.StartCoroutine(this._gameover());
+		StartCoroutine(this._gameover());
 	}
 
 	private IEnumerator<float> _gameover()
@@ -532,7 +532,7 @@ public class xsGameController : MonoBehaviour
 
 	public void LevelCompleted()
 	{
-		base.StartCoroutine(this._completed());
+		StartCoroutine(this._completed());
 	}
 
 	private IEnumerator _completed()

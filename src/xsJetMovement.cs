@@ -23,7 +23,7 @@ public class xsJetMovement : MonoBehaviour
 
 	public void Start()
 	{
-		this.enemy = xsEnemyCache.getEnemy(base.gameObject);
+		this.enemy = xsEnemyCache.getEnemy(gameObject);
 		this.gc = xsGameController.GetController();
 	}
 
@@ -39,7 +39,7 @@ public class xsJetMovement : MonoBehaviour
 		}
 		// Translate defaults to local space, so direction is taken relative to the jet's own
 		// rotation.
-		base.transform.Translate(this.direction * this.enemy.speed * Time.deltaTime);
+		transform.Translate(this.direction * this.enemy.speed * Time.deltaTime);
 	}
 
 	public void setDirection(Vector3 direction)
@@ -66,7 +66,7 @@ public class xsJetMovement : MonoBehaviour
 				{
 					// Dropped from the live list before Destroy, so targeting never picks a jet
 					// that is about to vanish.
-					this.gc.listCurrentEnemies.Remove(base.gameObject);
+					this.gc.listCurrentEnemies.Remove(gameObject);
 					board.addLives(-1);
 					board.updateBoard();
 					if (board._lives <= 0)
@@ -84,7 +84,7 @@ public class xsJetMovement : MonoBehaviour
 					{
 						this.gc.LevelCompleted();
 					}
-					UnityEngine.Object.Destroy(base.gameObject);
+					UnityEngine.Object.Destroy(gameObject);
 				}
 			}
 		}
