@@ -70,7 +70,7 @@ public class xsBtnSell : MonoBehaviour
 			{
 				// Uses a pooled destroy effect when one exists, otherwise instantiates one at the
 				// weapon.
-				effect = UnityEngine.Object.Instantiate<GameObject>(this.destroyParticleSystem, this.gc.weaponSelected.transform.position, this.destroyParticleSystem.transform.rotation);
+				effect = Instantiate(this.destroyParticleSystem, this.gc.weaponSelected.transform.position, this.destroyParticleSystem.transform.rotation);
 			}
 			if (effect != null)
 			{
@@ -84,7 +84,7 @@ public class xsBtnSell : MonoBehaviour
 			// The cash text floats 1 unit above the weapon's position, taken before destruction.
 			Vector3 cashPos = this.gc.weaponSelected.transform.position;
 			cashPos.y += 1f;
-			UnityEngine.Object.Destroy(this.gc.weaponSelected);
+			Destroy(this.gc.weaponSelected);
 			// Paths are recalculated after the weapon is removed, so enemies route through the
 			// freed cells.
 			this.gc.removeCellPath_NotEmptyAndCanMove();

@@ -86,7 +86,7 @@ public class xsBtnSendNextWave : MonoBehaviour
 			for (int i = 0; i < qty; i++)
 			{
 				Vector3 position = gate.getRandomPoint();
-				GameObject enemy = UnityEngine.Object.Instantiate<GameObject>(em, position, Quaternion.identity);
+				GameObject enemy = Instantiate(em, position, Quaternion.identity);
 				// Ground enemies spawn at a random point of one randomly chosen gate and seek its
 				// paired exit. Jets instead move to a random base of a random jet gate.
 				if (enemy.tag == Tags.ENERMY)
@@ -100,7 +100,7 @@ public class xsBtnSendNextWave : MonoBehaviour
 						bornPos.y += 2f;
 						if (bornParticle == null)
 						{
-							bornParticle = UnityEngine.Object.Instantiate<GameObject>(pt_BornParticle, bornPos, Quaternion.identity);
+							bornParticle = Instantiate(pt_BornParticle, bornPos, Quaternion.identity);
 						}
 						if (bornParticle != null)
 						{

@@ -364,7 +364,7 @@ public class xsGameController : MonoBehaviour
 			// midpoint of the cell and its left neighbour (x=2 and x=1 give 1.5). z is the
 			// midpoint of the cell and the cell above.
 			Vector3 position = new Vector3((this.lastHitCell[0].gameObject.transform.position.x + this.lastHitCell[1].gameObject.transform.position.x) / 2f, xsSetupUI.TARGET_POSITION_Y, (this.lastHitCell[0].gameObject.transform.position.z + this.lastHitCell[3].gameObject.transform.position.z) / 2f);
-			item = UnityEngine.Object.Instantiate(this.source[item_id], position, this.source[item_id].transform.rotation);
+			item = Instantiate(this.source[item_id], position, this.source[item_id].transform.rotation);
 			for (int i = 0; i < this.lastHitCell.Count; i++)
 			{
 				this.lastHitCell[i].setObjectOn(item);
@@ -385,7 +385,7 @@ public class xsGameController : MonoBehaviour
 			position.y -= 0.1f;
 			if (creator == null && this.creatorParticleSystem != null)
 			{
-				creator = UnityEngine.Object.Instantiate(this.creatorParticleSystem, position, this.creatorParticleSystem.transform.rotation);
+				creator = Instantiate(this.creatorParticleSystem, position, this.creatorParticleSystem.transform.rotation);
 			}
 			if (creator != null)
 			{

@@ -84,7 +84,7 @@ public class xsJetMovement : MonoBehaviour
 					{
 						this.gc.LevelCompleted();
 					}
-					UnityEngine.Object.Destroy(gameObject);
+					Destroy(gameObject);
 				}
 			}
 		}
