@@ -1,5 +1,6 @@
 using System.Linq;
 using Xunit;
+using static Printed;
 using static TowerTests;
 
 /// <summary>The extras of mission 1, tapped with the waves started, through the player's mission scene.</summary>
@@ -79,7 +80,7 @@ public class ExtraTests
 	public void MissileStormFiresItsMissilesOneByOneAtJetsFirstWithItsItemsDamage()
 	{
 		string output = new Play().Run(Start + Waves + "click NextWave\nclick NextWave\nwait 3\nclick MissileStorm\nlook\nwait 1.6\nlook\nwait 1.5\n"
-			+ Repeat("wait 0.03\nlook\n", 60)); // 2 frames a look
+			+ Times("wait 0.03\nlook\n", 60)); // 2 frames a look
 		string[] looks = Scenes(output);
 		Assert.Equal(new[] { 1, 6 }, looks.Take(2).Select(l => Count(l, "Missile(Clone)")));
 		Assert.Contains("Missile system activated", output);

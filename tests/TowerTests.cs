@@ -4,6 +4,7 @@ using System.Linq;
 using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
+using static Printed;
 
 /// <summary>
 /// Each tower placed from the inventory in mission 1, the waves started, and what the player prints.
@@ -25,8 +26,6 @@ public class TowerTests
 	/// <summary>The output cut at each look at NAME: one piece a sample that starts with that look.</summary>
 	internal static string[] Samples(string output, string name) => Regex.Split(output, "(?=^" + Regex.Escape(name) + ": )", RegexOptions.Multiline).Skip(1).ToArray();
 
-	internal static string Repeat(string commands, int times) => string.Concat(Enumerable.Repeat(commands, times));
-
 	/// <summary>The (x, z) of the n-th "(x, y, z)" in the text.</summary>
 	internal static (float x, float z) At(string text, int n = 0)
 	{
@@ -37,17 +36,11 @@ public class TowerTests
 	internal static void Near((float x, float z) a, (float x, float z) b, float by) =>
 		Assert.True(System.Math.Abs(a.x - b.x) <= by && System.Math.Abs(a.z - b.z) <= by, $"{a} is not within {by} of {b}");
 
-	/// <summary>How many objects of that name a plain `look` listed.</summary>
-	internal static int Count(string output, string listed) => Regex.Matches(output, "^  " + Regex.Escape(listed) + " \\[", RegexOptions.Multiline).Count;
-
-	/// <summary>Each plain `look`, in order.</summary>
-	internal static string[] Scenes(string output) => output.Split("scene Zone1").Skip(1).ToArray();
-
 	[Fact]
 	public void CannonHitsItsTargetEveryHalfReloadWithFlashAndExplosionAtTheTarget()
 	{
 		string output = new Play().Run(Start + Play.Place("Cannon", "cell [25,18]") + "click StartWave\nwait 2.5\n"
-			+ Repeat("look Tank(Clone)\nlook Cannon(Clone)/Station/muzzle/flash\nlook Cannon(Clone)/Explosion\n", 14)); // 3 frames a sample
+			+ Times("look Tank(Clone)\nlook Cannon(Clone)/Station/muzzle/flash\nlook Cannon(Clone)/Explosion\n", 14)); // 3 frames a sample
 		string[] samples = Samples(output, "Tank(Clone)");
 		float[] health = samples.Select(Health).ToArray();
 		int[] hits = Enumerable.Range(1, health.Length - 1).Where(i => health[i] == health[i - 1] - 8).ToArray();
@@ -62,7 +55,7 @@ public class TowerTests
 	public void LauncherFiresOneMissileAVolleyTwoAtLevelFiveThatHitExplodeAtTheTargetAndGoBackToThePool()
 	{
 		string output = new Play().Run(Start + Play.Place("MissileLauncher", "cell [25,18]") + "click StartWave\nwait 2.3\n"
-			+ Repeat("look Tank(Clone)\nlook Missile(Clone)\nlook MissileExplosion(Clone)\n", 8) + "click ForceUpgrade\nwait 0.2\n" + Repeat("look\n", 8));
+			+ Times("look Tank(Clone)\nlook Missile(Clone)\nlook MissileExplosion(Clone)\n", 8) + "click ForceUpgrade\nwait 0.2\n" + Times("look\n", 8));
 		string[] samples = Samples(output.Substring(0, output.IndexOf("scene Zone1")), "Tank(Clone)");
 		int hit = System.Array.FindIndex(samples, s => Health(s) < 40);
 		Assert.Equal(30, Health(samples[hit])); // one missile of 10
@@ -80,7 +73,7 @@ public class TowerTests
 	{
 		// Waves 1 and 2 walk out of range first; then the first jet flies in alone.
 		string output = new Play().Run(Start + Play.Place("MissileLauncher", "cell [25,18]") + "click StartWave\nclick NextWave\nwait 8\n"
-			+ "click NextWave\nwait 2.4\n" + Repeat("wait 0.1\nlook Jet(Clone)\n", 15));
+			+ "click NextWave\nwait 2.4\n" + Times("wait 0.1\nlook Jet(Clone)\n", 15));
 		float[] health = Healths(output, "Jet(Clone)");
 		Assert.Contains(10, health); // 50 - 4 x 10
 		Assert.All(health, h => Assert.True(h == 50 || h == 10, "hit for 40: " + h));
@@ -89,7 +82,7 @@ public class TowerTests
 	[Fact]
 	public void ThunderBoltHitsTheFirstTargetAndItsChildBoltsGiveTheNextTargetsAShare()
 	{
-		string output = new Play().Run(Start + Play.Place("Thunder", "cell [25,18]") + "click StartWave\nwait 2.4\n" + Repeat("wait 0.1\nlook Tank(Clone)\n", 15));
+		string output = new Play().Run(Start + Play.Place("Thunder", "cell [25,18]") + "click StartWave\nwait 2.4\n" + Times("wait 0.1\nlook Tank(Clone)\n", 15));
 		float[] health = Healths(output, "Tank(Clone)");
 		Assert.Contains(28, health); // the first tank: the bolt's full 12
 		Assert.Contains(36, health); // the second: a child's 12 / 3
@@ -119,7 +112,7 @@ public class TowerTests
 	public void FlameReachesTheRangeTowardTheTargetBurnsItAndGoesOutWithoutTarget()
 	{
 		string output = new Play().Run(Start + Play.Place("Flame", "cell [25,18]") + "look FlameRay\nclick StartWave\nwait 2.4\n"
-			+ Repeat("wait 0.1\nlook FlameRay\nlook Tank(Clone)\n", 12) + "wait 7\nlook FlameRay\n");
+			+ Times("wait 0.1\nlook FlameRay\nlook Tank(Clone)\n", 12) + "wait 7\nlook FlameRay\n");
 		string[] ray = Regex.Matches(output, "start size .*").Select(m => m.Value).ToArray();
 		Assert.Equal("start size 0, start speed 0", ray[0]);
 		Assert.Contains("start size 2, start speed 10", ray);
@@ -168,7 +161,7 @@ public class TowerTests
 	public void BoostReachesATowerPlacedBeforeThePowerBaseAndItsHits()
 	{
 		string output = new Play().Run(Start + Play.Place("Cannon", "cell [25,18]") + Play.Place("PowerBase", "cell [25,20]") + "click StartWave\nwait 2.4\n"
-			+ Repeat("wait 0.1\nlook Tank(Clone)\n", 8));
+			+ Times("wait 0.1\nlook Tank(Clone)\n", 8));
 		float[] lost = Healths(output, "Tank(Clone)").Select(h => (40 - h) / 9.6f).ToArray();
 		Assert.Contains(lost, n => n > 0);
 		Assert.All(lost, n => Assert.True(System.Math.Abs(n - System.MathF.Round(n)) < 0.01f, "hit for 9.6 each"));
@@ -188,7 +181,7 @@ public class TowerTests
 	{
 		// The cannons kill tanks and a crawler, whose two children walk on; the rest passes.
 		string output = new Play().Run(Start + Play.Place("Cannon", "cell [26,22]") + Play.Place("Cannon", "cell [26,26]") + Play.Place("Cannon", "cell [26,30]")
-			+ "click StartWave\nwait 7\nclick NextWave\nclick NextWave\n" + Repeat("wait 0.5\nlook\n", 44));
+			+ "click StartWave\nwait 7\nclick NextWave\nclick NextWave\n" + Times("wait 0.5\nlook\n", 44));
 		Assert.Contains("SmallCrawler(Clone) [", output);
 		int end = output.IndexOf("scene: ZoneComplete");
 		Assert.True(end > 0, "the mission completed");
